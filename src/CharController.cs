@@ -1,0 +1,61 @@
+using UnityEngine;
+using System.Collections;
+
+public class CharController : MonoBehaviour {
+
+    public LayerMask layerToMove;
+    public float speed;
+
+    private Vector3 thisFramePos, nextFramePos, tempRotation;
+    private float distanceThisFrame, speedLocal;
+
+    public bool interrupted;
+    public Transform rotationParent;
+
+	void Start () {
+        thisFramePos = transform.position;
+        StartCoroutine("update");
+	}
+
+    /// <summary>
+    /// Moves on a fixed 0.015 s tick rather than per frame, along rotationParent's forward
+    /// direction flattened to the horizontal plane.
+    /// </summary>
+    IEnumerator update()
+    {
+        while (true)
+        {
+            // Step per tick is speedLocal / 10; speed 2 moves 0.2 units every 0.015 s, and zero
+            // while not walking.
+            distanceThisFrame = speedLocal / 10.0f;
+            tempRotation = Vector3.Normalize(rotationParent.forward);
+            nextFramePos = thisFramePos + new Vector3(tempRotation.x, 0.0f, tempRotation.z) * distanceThisFrame;
+            transform.position = nextFramePos;
+            // Position is advanced from the cached value, so any other change to
+            // transform.position is overwritten on the next tick.
+            thisFramePos = nextFramePos;
+
+            yield return new WaitForSeconds(0.015f);
+        }
+    }
+
+
+    void OnCollisionEnter(Collision other)
+    {
+        print("dfg");
+        if(other.collider.gameObject.layer.Equals((int)layerToMove))
+        {
+            interrupted = true;
+        }
+    }
+
+    public void setWalking()
+    {
+        speedLocal = speed;
+    }
+
+    public void setNotWalking()
+    {
+        speedLocal = 0.0f;
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Vision with no extra behaviour on appear or disappear.
+/// </summary>
+public class Vision_RunFromAnubis : Vision {
+	
+	public override void  appearOverridden(){
+		
+	}
+	
+	public override void  disappearOverridden(){
+		
+	}
+}

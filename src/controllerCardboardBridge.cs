@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds only the controller reference; controllerGamepadPlusCardboardBridge turns its GameObject
+/// on and off.
+/// </summary>
+public class controllerCardboardBridge : MonoBehaviour {
+
+    public controller Controller;
+}
