@@ -1,0 +1,16 @@
+// Stand-in for Unity's AnimationClip: a name and a length; no curves.
+namespace UnityEngine
+{
+    public class AnimationClip : Object
+    {
+        public float length;
+
+        public AnimationClip() { }
+
+        public AnimationClip(string name, float length)
+        {
+            this.name = name;
+            this.length = length;
+        }
+    }
+}

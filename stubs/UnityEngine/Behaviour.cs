@@ -1,0 +1,22 @@
+// Stand-in for Unity's Behaviour: a component that can be enabled and disabled.
+namespace UnityEngine
+{
+    public class Behaviour : Component
+    {
+        bool isEnabled = true;
+
+        public bool enabled
+        {
+            get { return isEnabled; }
+            set
+            {
+                if (isEnabled == value)
+                    return;
+                isEnabled = value;
+                World.EnabledChanged(this);
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
+    }
+}

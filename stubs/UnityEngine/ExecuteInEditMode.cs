@@ -1,0 +1,10 @@
+// Stand-in for Unity's ExecuteInEditMode: there is no editor here, so it changes nothing.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class ExecuteInEditMode : Attribute
+    {
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for Unity's Space attribute: room above a field in the inspector.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class SpaceAttribute : Attribute
+    {
+        float height;
+
+        public SpaceAttribute() { height = 8f; }
+
+        public SpaceAttribute(float height) { this.height = height; }
+    }
+}

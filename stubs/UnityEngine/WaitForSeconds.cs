@@ -1,0 +1,13 @@
+// Stand-in for Unity's WaitForSeconds: resumes a coroutine once that much scaled time has passed.
+namespace UnityEngine
+{
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            this.seconds = seconds;
+        }
+    }
+}

@@ -1,0 +1,4 @@
+// Stand-in for tk2d (2D Toolkit)'s tk2dSprite.
+public class tk2dSprite : tk2dBaseSprite
+{
+}
