@@ -4,7 +4,7 @@ public class Event_Light : MonoBehaviour {
 
     public bool eventRunning;
     public lamp wallLamp;
-    public music_randomShruggs cryingMan;
+    public Audio_Randomiser cryingMan;
 	public EventHelper helper;
 	public void SetupEvent(){
 		

@@ -3,7 +3,7 @@ using UnityEngine;
 public class Event_WindowSounds : MonoBehaviour {
 
     public bool eventRunning;
-	public music_randomShruggs owl;
+	public Audio_Randomiser owl;
     public AudioSource cricket;
     public AudioSource rain;
     

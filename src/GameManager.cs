@@ -255,8 +255,8 @@ public class GameManager : MonoBehaviour
 
     public void ResetGame()
     {
-        // A reset is allowed only from the intro room.
-        if (Root.ins.character.c1.currentRoom != Chapter1CharacterController.Room.intro)
+        // A reset is allowed only from the corridor.
+        if (Root.ins.character.c1.currentRoom != Root.roomName.corridor)
         {
             Root.ins.notifier.notify("you need to get out of the room first.", 4);
             return;

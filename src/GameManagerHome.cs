@@ -13,7 +13,7 @@ public class GameManagerHome : MonoBehaviour {
     void Start() {
         Load();
 
-        SplashScreen.dalnorelLogo += new System.Action(dalnorelLogoAppeared);
+        SplashScreen.smfLogo += new System.Action(dalnorelLogoAppeared);
         SplashScreen.finished += new System.Action(startgame);
     }
     void Load() {

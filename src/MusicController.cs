@@ -6,7 +6,7 @@ public class MusicController : MonoBehaviour {
     public AudioSource backgroundMusic;
     public AudioSource ambientSounds;
 
-    public music_randomShruggs randomBG;
+    public Audio_Randomiser randomBG;
 
     /// <summary>
     /// PlayOneShot lets alerts overlap and leaves alertSounds.clip unchanged.

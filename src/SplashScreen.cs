@@ -36,9 +36,9 @@ public class SplashScreen : MonoBehaviour
                     if (smfLogo != null)
                         smfLogo();
                 }
-                Root.ins.animations.fadeIn(images[i].sprite, fadeTime: images[i].fadeTime);
+                Root.ins.animations.fadeIn(images[i].sprite, length: images[i].fadeTime);
                 yield return new WaitForSeconds(images[i].persistTime);
-                Root.ins.animations.fadeOut(images[i].sprite, fadeTime: images[i].fadeTime);
+                Root.ins.animations.fadeOut(images[i].sprite, length: images[i].fadeTime);
                 yield return new WaitForSeconds(images[i].fadeTime + 0.5f);
             }
 

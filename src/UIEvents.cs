@@ -45,3 +45,22 @@ public class UIEventsMono : MonoBehaviour
         _ev.Execute();
     }
 }
+
+/// <summary>
+/// A list of UI events; UpdateNames labels each one "target.method" so the list reads well.
+/// </summary>
+[System.Serializable]
+public class UIEvents
+{
+    public List<UIEventGOBased> events = new List<UIEventGOBased>();
+    public List<string> names = new List<string>();
+
+    public void UpdateNames()
+    {
+        names.Clear();
+        for (int i = 0; i < events.Count; i++)
+        {
+            names.Add(events[i].ev.target.name + "." + events[i].ev.methodName);
+        }
+    }
+}

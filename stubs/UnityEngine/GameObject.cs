@@ -72,6 +72,8 @@ namespace UnityEngine
                         AddComponent(needed);
             }
             Component c = (Component)Activator.CreateInstance(type);
+            if (c is MonoBehaviour)
+                SerializedDefaults.Fill(c, 0);
             c.Attach(this);
             components.Add(c);
             World.ComponentAdded(c);

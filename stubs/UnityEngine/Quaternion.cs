@@ -64,7 +64,7 @@ namespace UnityEngine
             d %= 360.0;
             if (d < 0)
                 d += 360.0;
-            if (d >= 359.99995)
+            if (d >= 359.99995 || d == 0)
                 d = 0;
             return (float)d;
         }

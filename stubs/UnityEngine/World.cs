@@ -20,7 +20,8 @@ namespace UnityEngine
         {
             deferDepth = 0;
             foreach (GameObject go in Objects.ToArray())
-                DestroyNow(go);
+                if (!go.destroyed && go.transform.parent == null)
+                    DestroyNow(go);
             Objects.Clear();
             destroyQueue.Clear();
             pendingActivation.Clear();
@@ -213,7 +214,7 @@ namespace UnityEngine
         internal static void DestroyNow(Object obj)
         {
             GameObject go = obj as GameObject;
-            if (go == null)
+            if (ReferenceEquals(go, null))
             {
                 Component c = (Component)obj;
                 if (c is Transform)

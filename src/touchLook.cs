@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Root.TH; nothing in the scripts calls into it.
+/// </summary>
+public class touchLook : MonoBehaviour {
+}
