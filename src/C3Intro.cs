@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Chapter-three intro: the splash act runs first, and the Isabelle intro runs only while
-/// firstTimeKey is absent.
+/// firstTimeKey is absent; playing it sets the key.
 /// </summary>
 public class C3Intro : MonoBehaviour {
 
@@ -20,6 +20,7 @@ public class C3Intro : MonoBehaviour {
 		if(PlayerPrefs.HasKey(firstTimeKey)){
 			loadAct.StartAct();
 		}else{
+			PlayerPrefs.SetInt(firstTimeKey, 1);
 			isabelleIntroAct.StartAct();
 		}
 	}

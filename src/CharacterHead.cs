@@ -26,7 +26,7 @@ public class CharacterHead : MonoBehaviour {
     void FixedUpdate () {
         // A blend factor of 0.3 per physics step makes the head close 30% of the remaining angle
         // each tick, so it eases in and never snaps.
-        if (character.manuallyControlled || forcedToLook) {
+        if (character.manuallyControlled && !forcedToLook) {
             rotatingHead.rotation = Quaternion.Lerp(rotatingHead.rotation, stored.rotation, 0.3f);
         }
 	}

@@ -39,6 +39,7 @@ public class HeadBob : MonoBehaviour {
 		if(bob_cor_ref == null) return;
 		StopCoroutine("bob");
 		bob_cor_ref = null;
+		headTransform.localPosition = headStartPos;
 	}
 
 	/* The coroutine that basically calculates everything

@@ -17,6 +17,8 @@ public class MaterialFlickerer : MonoBehaviour {
 	private Color cachedColor;
 
 	void OnEnable(){
+		// End restores the color captured here, including when the component is disabled.
+		cachedColor = materialToFlickr.GetColor(colorPropertyName);
 		if(flickerOnEnable){
 			Begin();
 
@@ -27,8 +29,6 @@ public class MaterialFlickerer : MonoBehaviour {
 	}
 
 	public void Begin(){
-		// End restores the color captured here, including when the component is disabled.
-		cachedColor = materialToFlickr.GetColor(colorPropertyName);
 		StartCoroutine("flickr");
 		if(smooth){
 			StartCoroutine("smoothFlickr");

@@ -93,6 +93,7 @@ public class Notifier : MonoBehaviour
 		sprite.color = new Color (sprite.color.r, sprite.color.g, sprite.color.b, 0);
 		textMesh.color = new Color (textMesh.color.r, textMesh.color.g, textMesh.color.b, 0);
 		notifying = false;
+		sprite.gameObject.SetActive (false);
 		if (queuedNotifs.Count > 0) {
 			// there 's notes hold :S
 			string tempString = queuedNotifs [0].msg;
@@ -100,7 +101,6 @@ public class Notifier : MonoBehaviour
 			queuedNotifs.RemoveAt (0);
 			notify (tempString, tempInt);
 		}
-		sprite.gameObject.SetActive (false);
 	}
 
 	public void stick(string msg)
@@ -176,6 +176,7 @@ public class Notifier : MonoBehaviour
 		spriteSticky.color = new Color (spriteSticky.color.r, spriteSticky.color.g, spriteSticky.color.b, 0);
 		textMeshSticky.color = new Color (textMeshSticky.color.r, textMeshSticky.color.g, textMeshSticky.color.b, 0);
 		stickyUp = false;
+		spriteSticky.gameObject.SetActive (false);
 		if (queuedStickies.Count > 0) {
 			// there 's notes hold :S
 			string tempString = queuedStickies [0].msg;
@@ -183,6 +184,5 @@ public class Notifier : MonoBehaviour
 			queuedStickies.RemoveAt (0);
 			stick (tempString);
 		}
-		spriteSticky.gameObject.SetActive (false);
 	}
 }

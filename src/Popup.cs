@@ -113,6 +113,7 @@ public class Popup : MonoBehaviour
     IEnumerator subscribeToDismissBtn()
     {
         yield return new WaitForSeconds(1);
+        controller.btn_a += dismiss;
     }
 
 

@@ -24,10 +24,10 @@ public class Vibrate : MonoBehaviour {
 
 
 	/// <summary>
-	/// Rest pose is taken once in Start, so later shakes always return to it even if the object
+	/// Rest pose is taken once in Awake, so later shakes always return to it even if the object
 	/// moved.
 	/// </summary>
-	void Start(){
+	void Awake(){
 		cachedPos = transform.localPosition;
 		cachedRot = transform.localEulerAngles;
 	}

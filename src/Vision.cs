@@ -83,9 +83,8 @@ public abstract class Vision : MonoBehaviour {
 		elements.gameObject.SetActive(true);
 		elements.localEulerAngles = new Vector3(0, Root.ins.character.c1.head.transform.GetChild(0).localEulerAngles.y, 0);
 		appearOverridden();
-		// 50 steps of 0.02 s. The last step is 49/50, so the lift ends at y = -0.16 and does not
-		// reach 0.
-		for(int i = 0; i < l; i++){
+		// 51 steps of 0.02 s; the last is 50/50, so the lift ends at rest.
+		for(int i = 0; i <= l; i++){
 			elements.localPosition = Vector3.Lerp(bottomPos, Vector3.zero, (i/l)*1);
 			yield return new WaitForSeconds(0.02f);
 		}

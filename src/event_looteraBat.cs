@@ -74,7 +74,7 @@ public class event_looteraBat : MonoBehaviour {
 	}
 
 	public void trapTheBat(bool trapped){
-		batIsTrapped = true;
+		batIsTrapped = trapped;
 	}
 
 	/// <summary>

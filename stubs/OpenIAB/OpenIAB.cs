@@ -1,5 +1,6 @@
 // Stand-in for OpenIAB (namespace OnePF), the store's billing. It answers unpaid: billing is
-// reported not supported at init, the inventory holds no purchases and a purchase fails. Only a
+// reported not supported at init, the inventory holds no purchases and a purchase fails ("Item
+// Already Owned", naming the SKU, when the inventory holds it, as the store refuses). Only a
 // test's own call (SetBillingSupported, SetNextPurchaseSucceeds, AddOwned) changes that.
 using System.Collections.Generic;
 using UnityEngine;
@@ -65,6 +66,11 @@ namespace OnePF
 
         public static void purchaseProduct(string sku)
         {
+            if (billingSupported && owned.Contains(sku))
+            {
+                OpenIABEventManager.PurchaseFailed(7, "Unable to buy item " + sku + " (response: 7:Item Already Owned)");
+                return;
+            }
             if (billingSupported && nextPurchaseSucceeds)
             {
                 nextPurchaseSucceeds = false;
