@@ -6,7 +6,7 @@ namespace Example
 {
     /// <summary>
     /// Chapter 3, the villa, as its start needs it: Root's services, GameManagerC3 with its first
-    /// act (fade in from black and a notice), the Character with its standing and walking states,
+    /// act (fade in from black), the Character with its standing and walking states,
     /// and ButtonsC3.
     /// </summary>
     public static class Chapter3Scene
@@ -24,7 +24,7 @@ namespace Example
 
             GameManagerC3 game = Make<GameManagerC3>("GameManagerC3");
             game.timeOfDay = "Day";
-            game.firstAct = Act("FirstAct", a => ch.RecBlackout(1f), a => root.notifier.notify("Chapter 3: the villa", 3f));
+            game.firstAct = Act("FirstAct", a => ch.RecBlackout(1f));
             root.gameC3 = game;
             Make<ButtonsC3>("ButtonsC3");
         }

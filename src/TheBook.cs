@@ -18,9 +18,10 @@ public class TheBook : MonoBehaviour {
 
 	/// <summary>
 	/// Called by the scene event where the book lies: the book goes to the player's bookTarget,
-	/// closed.
+	/// closed. A hint read for it is spent.
 	/// </summary>
 	public void bookFound() {
+		Root.ins.game.hintMenuC1.hintMayHaveBeenUsed();
 		hasBook = true;
 		transform.SetParent(Root.ins.character.c1.bookTarget);
 		transform.localPosition = Vector3.zero;
@@ -33,9 +34,10 @@ public class TheBook : MonoBehaviour {
 
 	/// <summary>
 	/// Called by the scene event of a piece, which is then hidden. The last piece completes the
-	/// book.
+	/// book. A hint read for it is spent.
 	/// </summary>
 	public void pieceFound(GameObject piece) {
+		Root.ins.game.hintMenuC1.hintMayHaveBeenUsed();
 		piece.SetActive(false);
 		piecesFound++;
 		if (piecesFound < piecesAt.Length) {

@@ -54,10 +54,10 @@ public class gamepadMapper : MonoBehaviour
     {
         btnMesh.text = "Configuring gamepad...";
         elements.SetActive(true);
-        configuringKey = true;
+        configuringKey = false;
         keyToConfigure = 0;
         // Named start so disable can stop it by name. keyToConfigure starts at 0, but the first
-        // advance moves to slot 1.
+        // advance, after the 2 s pause, moves to slot 1 and starts listening.
         StartCoroutine("configurerOnline");
     }
 

@@ -82,10 +82,14 @@ namespace GameTests
         {
             Material lampGlass = new Material(new Shader());
             lampGlass.SetColor("_Emission", Color.white);
-            MaterialFlickerer f = Make<MaterialFlickerer>("Flicker");
-            f.materialToFlickr = lampGlass;
-            f.colors = new[] { Color.black, Color.magenta };
-            f.freq = 0.1f;
+            MaterialFlickerer f = null;
+            Driver.Build(() =>
+            {
+                f = Make<MaterialFlickerer>("Flicker");
+                f.materialToFlickr = lampGlass;
+                f.colors = new[] { Color.black, Color.magenta };
+                f.freq = 0.1f;
+            });
             f.gameObject.SetActive(false);
             Assert.Equal(Color.white, lampGlass.GetColor("_Emission"));
             f.gameObject.SetActive(true);
@@ -113,16 +117,16 @@ namespace GameTests
                 cycle.functionAtIndexes = new[] { new CycleChildsActiveState.FunctionAtIndex { childIndex = 0, functionToInvoke = new UIEventGOBased { ev = new EventDelegate(sender, "invokeEv1"), reqActiveGO = alive } } };
             });
             string shown = "";
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 6; i++)
             {
                 for (int c = 0; c < 3; c++)
                     if (cycle.transform.GetChild(c).gameObject.activeSelf)
                         shown += c;
-                if (i == 2)
+                if (i == 3)
                     alive.SetActive(false);
                 Driver.Run(1f);
             }
-            Assert.Equal("1201", shown);
+            Assert.Equal("120120", shown);
             Assert.Equal(1, calls);
         }
 

@@ -405,5 +405,74 @@ namespace GameTests
             Assert.True(Logged("OpenURL: https://play.google.com/store/apps/developer?id="));
             Assert.True(Logged("OpenURL: https://play.google.com/store/apps/details?id="));
         }
+
+        // Job 6
+
+        static readonly Color Red = new Color(1f, 0f, 0f, 1f), Green = new Color(0f, 1f, 0f, 1f);
+        gamepadMapper mapper;
+        controllerGamepadBridge bridge;
+
+        void BuildMapper()
+        {
+            Driver.Build(() =>
+            {
+                Make<DataManager>("Data");
+                buttons = Make<menuButtons>("Buttons");
+                bridge = Make<controllerGamepadBridge>("Gamepad");
+                mapper = Make<gamepadMapper>("Mapper");
+                mapper.gamepadBridge = bridge;
+                mapper.elements = new GameObject("Elements");
+                mapper.buttonsHighligterTransform = new Transform[4];
+                for (int i = 0; i < 4; i++)
+                {
+                    mapper.buttonsHighligterTransform[i] = new GameObject("Slot" + i).transform;
+                    mapper.buttonsHighligterTransform[i].position = new Vector3(i, 0f, 0f);
+                }
+                mapper.msgMesh = Make<tk2dTextMesh>("Message");
+                mapper.btnMesh = Make<tk2dTextMesh>("ButtonText");
+                mapper.highlighter = Make<tk2dSprite>("Highlighter");
+                mapper.redColor = Red;
+                mapper.greenColor = Green;
+            });
+            Driver.Step();
+        }
+
+        [Fact]
+        public void Job06_HighlightedSlotTakesTheReleasedButtonAndIsSaved()
+        {
+            BuildMapper();
+            Assert.False(mapper.elements.activeSelf);
+            mapper.open();
+            Assert.Equal("Configuring gamepad...", mapper.btnMesh.text);
+            Driver.Run(2.1f);
+            Assert.Equal(Vector3.right, mapper.highlighter.transform.position);
+            Assert.Equal(Red, mapper.highlighter.color);
+            Driver.TapKey(KeyCode.JoystickButton5);
+            Assert.Equal(KeyCode.JoystickButton5, bridge.buttonsKeyCodes[1]);
+            Assert.Equal("Successfully mapped!", mapper.msgMesh.text);
+            Driver.Step();
+            Assert.Equal(Green, mapper.highlighter.color);
+            buttons.changeBridge(2);
+
+            Driver.Reset(dataPath);
+            BuildMapper();
+            Assert.Equal(KeyCode.JoystickButton5, bridge.buttonsKeyCodes[1]);
+            Assert.Equal(KeyCode.JoystickButton0, bridge.buttonsKeyCodes[0]);
+            Assert.Equal(2, DataManager.persistentData.controllerBridge);
+        }
+
+        [Fact]
+        public void Job06_ClosedMapperIgnoresButtons()
+        {
+            BuildMapper();
+            mapper.open();
+            Driver.Run(2.1f);
+            mapper.close();
+            Driver.TapKey(KeyCode.JoystickButton5);
+            Driver.Run(2.1f);
+            Assert.Equal(KeyCode.JoystickButton1, bridge.buttonsKeyCodes[1]);
+            Assert.False(mapper.elements.activeSelf);
+            Assert.Equal("Configure gamepad", mapper.btnMesh.text);
+        }
     }
 }

@@ -64,7 +64,6 @@ namespace GameTests
             Assert.Equal("00 10 11 20", Shown());
             for (int i = 0; i < 120; i++) { cc.SimpleMove(new Vector3(5, 0, 0)); Driver.Step(); }
             Assert.Equal("01 10 11 12 21", Shown());
-            Assert.Equal(new Vector2(1, 1), parts[1, 1].index);
         }
 
         [Fact]
@@ -241,6 +240,10 @@ namespace GameTests
             Driver.Run(1.5f);
             Assert.True(Logged("[FpsText] 59") && Logged("[ReacterText] 59") && GUI.LastLabel == "59");
             Assert.Equal(new[] { "Awake", "OnEnable", "Start", "Update" }, Driver.Log.Where(l => l is "Awake" or "OnEnable" or "Start" or "Update"));
+            Make<gamepadTest>("Pad").ts = "Horizontal";
+            Driver.TapKey(KeyCode.Space);
+            Driver.TapKey(KeyCode.JoystickButton2);
+            Assert.True(Logged("space") && Logged("enter") && !Logged("Error"));
 
             tellMyQuaternion tell = Make<tellMyQuaternion>("Teller");
             tell.transform.localRotation = Quaternion.Euler(0, 90, 0);

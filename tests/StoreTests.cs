@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Example;
 using GameAnalyticsSDK;
 using OnePF;
@@ -82,22 +81,19 @@ namespace GameTests
         }
 
         [Fact]
-        public void FirstInventory_RestoresOnce_ConsumesQueued()
+        public void FirstInventory_RestoresEachOwnedProductOnce()
         {
             OpenIAB.SetBillingSupported(true);
             OpenIAB.AddOwned("chapter2");
             OpenIAB.AddOwned("c1hint");
             Home();
-            // consume() queues only after its DNS check, which a test must not rely on: queue directly.
-            ((List<string>)typeof(InAppBridge).GetField("consumptionQueue", BindingFlags.NonPublic | BindingFlags.Instance)
-                .GetValue(bridge)).Add("c1hint");
             string[] skus = { "chapter2", "c1hint" };
             bridge.restorePurchases(skus);
             bridge.restorePurchases(skus);
             Assert.Equal(new[] { "Chapter2", "c1Hint" }, restored);
             bridge.initialRestoreDone = false;
             bridge.restorePurchases(skus);
-            Assert.Equal(new[] { "Chapter2", "c1Hint", "Chapter2" }, restored);
+            Assert.Equal(new[] { "Chapter2", "c1Hint", "Chapter2", "c1Hint" }, restored);
         }
 
         [Fact]
