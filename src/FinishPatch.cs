@@ -19,8 +19,8 @@ public class FinishPatch : MonoBehaviour
     {
         for (int i = 0; i < DataManager.persistentData.eventsInfo.Count; i++)
         {
-            // Any saved "ev_final" entry triggers this, whatever its stage.
-            if (DataManager.persistentData.eventsInfo[i].key.Equals("ev_final"))
+            // Only a finished final event (stage 1, as the chest checks) is put back.
+            if (DataManager.persistentData.eventsInfo[i].key.Equals("ev_final") && DataManager.persistentData.eventsInfo[i].stage == 1)
             {
                 Patch();
             }

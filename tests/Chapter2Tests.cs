@@ -709,6 +709,11 @@ public class Chapter2Tests : GameTest
         });
         GameObject Ray(int i) => ef.reflectors[i].ray.gameObject;
         Put(2f);
+        jon.affectHealth(-100); // a death resets it, and a load then puts nothing of the end back
+        Driver.LoadScene("chapter2");
+        Driver.Step(2);
+        Assert.False(DataManager.persistentData.Chapter3Unlocked || ef.fPatch.goHomeBtn.activeSelf);
+        Put(2f);
         Assert.True(Logged("[Sticky] " + S("OsirisHeadsUp")) && !ef.diamonds.activeSelf && !ef.anibus.activeSelf);
         foreach (int i in new[] { 0, 1, 3, 4 })
             ef.reflectors[i].rotate();

@@ -99,8 +99,16 @@ namespace GameTests
         [Fact]
         public void Job14_BookCompletedSendsProgression()
         {
-            TheBook book = Make<TheBook>("Book");
-            book.piecesAt = new[] { "Washroom" };
+            TheBook book = null;
+            Driver.Build(() =>
+            {
+                Root root = Services.Build();
+                root.game = Make<GameManager>("Game");
+                root.game.gameObject.SetActive(false);
+                root.game.hintMenuC1 = Make<hintMenuChapter1>("HintMenu", root.game.transform);
+                book = Make<TheBook>("Book");
+                book.piecesAt = new[] { "Washroom" };
+            });
             book.pieceFound(new GameObject("Piece"));
             Assert.Equal(new[] { "Complete:Chapter1:BookCompleted" }, GameAnalytics.Sent);
         }
