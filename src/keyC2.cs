@@ -22,6 +22,7 @@ public class keyC2 : MonoBehaviour
     public void unlock(Transform where)
     {
         unlocked = true;
+        DataManager.persistentData.keyC2Unlocked = true;
         keyObject.SetActive(true);
         keyObject.transform.position = where.position;
         keyObject.transform.SetParent(where);

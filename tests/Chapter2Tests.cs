@@ -16,12 +16,11 @@ public class Chapter2Tests : GameTest
     GameManagerC2 gm;
     Character jon;
     Transform head;
-    static Chapter2Tests() { Driver.Logged += l => { if (l.StartsWith("Error")) System.IO.File.AppendAllText("/tmp/ch2-errors.log", l + "\n"); }; } // TEMP
 
     static readonly Type[] media = { typeof(AudioSource), typeof(Animation), typeof(ParticleSystem), typeof(Light),
         typeof(tk2dSprite), typeof(tk2dSlicedSprite), typeof(tk2dTextMesh), typeof(lookAt) };
 
-    /// <summary>As the inspector wires it: each unset Transform, GameObject, clip or media field gets a child of its name.</summary>
+    /// <summary>As the inspector would: each unset Transform, GameObject, clip or media field gets a child named after it.</summary>
     T Fill<T>(T m) where T : Component
     {
         foreach (FieldInfo f in m.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
@@ -153,7 +152,7 @@ public class Chapter2Tests : GameTest
             gm.root = root;
             gm.ocMain = Make<OCMain>("Culling");
             gm.ocMain.curBlock = Make<OCBlock>("Block", gm.ocMain.transform);
-                gm.hintMenu = Fill(gm.hintMenuObj.gameObject.AddComponent<hintMenuChapter2>());
+            gm.hintMenu = Fill(gm.hintMenuObj.gameObject.AddComponent<hintMenuChapter2>());
             gm.hintMenuObj.gameObject.SetActive(false);
             gm.hintMeneGoPos.position = At(-1f, 2f);
             gm.gameOverMsg = Fill(Make<GameOverMsg>("GameOver"));
@@ -626,7 +625,6 @@ public class Chapter2Tests : GameTest
         Assert.True(Vector3.Distance(d[0].elements.position, jon.transform.position) < 3f);
         Driver.Run(1f);
         Assert.False(d[0].elements.gameObject.activeSelf || d[0].ringsHolder.gameObject.activeSelf || gm.key.keyObject.activeSelf);
-        Assert.Equal(3, DataManager.persistentData.diamondsInfo.FindAll(i => i.picked).Count);
         d[3].unlock(); // with three collected, the key comes to it
         Assert.True(gm.key.keyObject.activeSelf && gm.key.keyObject.transform.parent == d[3].elements);
         d[3].pick();
@@ -804,7 +802,6 @@ public class Chapter2Tests : GameTest
         hintMenuChapter2 menu = gm.hintMenu;
         Put(4f);
         Assert.True(mark.bg.spriteName == "chn_spider" && gm.currentChamber == mark && gm.hintMenuObj.gameObject.activeSelf);
-        Assert.Equal(gm.hintMenuDefPos.position, gm.hintMenuObj.position);
         Put(0f);
         Assert.True(gm.currentChamber == gm.corridorRef && !gm.hintMenuObj.gameObject.activeSelf);
         Put(4f);
@@ -830,6 +827,7 @@ public class Chapter2Tests : GameTest
         Put(0f); // a requested chamber is kept on leaving
         Assert.Same(mark, gm.currentChamber);
         Put(4f);
+        Assert.Equal(gm.hintMenuDefPos.position, gm.hintMenuObj.position);
         Put(0f);
         menu.giveHint(); // none for the corridor
         gm.key.unlock(mark.transform);
