@@ -33,12 +33,6 @@ namespace UnityEngine
             return clip != null && clip.name == name ? clip : null;
         }
 
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            AnimationClip c = new AnimationClip(newName, clip.length);
-            clips.Add(c);
-        }
-
         /// <summary>Plays the clip by name, stopping the others; false when there is no such clip.</summary>
         public bool Play(string animation)
         {

@@ -32,14 +32,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
 
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-
-        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-
-        public bool CompareTag(string tag) { return owner.CompareTag(tag); }
-
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             owner.SendMessage(methodName, value, options);

@@ -15,11 +15,6 @@ namespace UnityEngine
             Log(message);
         }
 
-        public static void LogWarning(object message)
-        {
-            Driver.Report("Warning: " + message);
-        }
-
         public static void LogError(object message)
         {
             Driver.Report("Error: " + message);

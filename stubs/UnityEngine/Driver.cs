@@ -15,9 +15,7 @@ namespace UnityEngine
         /// <summary>Every line logged since the last Reset.</summary>
         public static IReadOnlyList<string> Log { get { return log; } }
 
-        /// <summary>Called with each new log line; the console gets them too unless Quiet.</summary>
-        public static event Action<string> Logged;
-
+        /// <summary>When set, log lines are kept but not written to the console.</summary>
         public static bool Quiet;
 
         public static bool QuitRequested { get { return quitRequested; } }
@@ -168,9 +166,6 @@ namespace UnityEngine
             log.Add(line);
             if (!Quiet)
                 Console.WriteLine(line);
-            Action<string> handler = Logged;
-            if (handler != null)
-                handler(line);
         }
     }
 }

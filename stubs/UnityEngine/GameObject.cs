@@ -49,12 +49,7 @@ namespace UnityEngine
         {
             if (value == activeFlag)
                 return;
-            List<GameObject> tree = ownTransform.TreeObjects();
-            List<bool> before = tree.ConvertAll(g => g.activeInHierarchy);
-            activeFlag = value;
-            for (int i = 0; i < tree.Count; i++)
-                if (tree[i].activeInHierarchy != before[i])
-                    World.ActiveChanged(tree[i], !before[i]);
+            World.ChangeTree(ownTransform, () => activeFlag = value);
         }
 
         public T AddComponent<T>() where T : Component
@@ -93,30 +88,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            List<T> found = new List<T>();
-            foreach (Component c in components)
-                if (!c.destroyed && c is T)
-                    found.Add((T)(object)c);
-            return found.ToArray();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            T[] all = GetComponentsInChildren<T>();
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            List<T> found = new List<T>();
-            foreach (GameObject go in ownTransform.TreeObjects())
-                if (includeInactive || go.activeInHierarchy)
-                    found.AddRange(go.GetComponents<T>());
-            return found.ToArray();
-        }
-
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool received = false;
@@ -125,11 +96,6 @@ namespace UnityEngine
                     received |= Messages.Call(c, methodName, value, value != null);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
         }
     }
 }

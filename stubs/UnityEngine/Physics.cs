@@ -134,21 +134,24 @@ namespace UnityEngine
         internal static void Step()
         {
             List<Collider> all = AllColliders();
+            Vector3[] min = new Vector3[all.Count], max = new Vector3[all.Count];
+            bool[] body = new bool[all.Count];
+            for (int i = 0; i < all.Count; i++)
+            {
+                all[i].WorldBounds(out min[i], out max[i]);
+                body[i] = IsBody(all[i]);
+            }
             HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
             for (int i = 0; i < all.Count; i++)
             {
-                if (!IsBody(all[i]))
+                if (!body[i])
                     continue;
-                Vector3 aMin, aMax;
-                all[i].WorldBounds(out aMin, out aMax);
                 for (int j = 0; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    if (a.gameObject == b.gameObject || (IsBody(b) && j < i))
+                    if (a.gameObject == b.gameObject || (body[j] && j < i))
                         continue;
-                    Vector3 bMin, bMax;
-                    b.WorldBounds(out bMin, out bMax);
-                    if (Overlap(aMin, aMax, bMin, bMax))
+                    if (Overlap(min[i], max[i], min[j], max[j]))
                         now.Add(new KeyValuePair<Collider, Collider>(a, b));
                 }
             }

@@ -3,13 +3,9 @@ namespace UnityEngine
 {
     public class Texture2D : Texture
     {
-        public int width;
-        public int height;
-
+        /// <summary>The size is taken from the image in Unity; nothing is decoded here.</summary>
         public Texture2D(int width, int height)
         {
-            this.width = width;
-            this.height = height;
         }
 
         internal byte[] image;

@@ -24,8 +24,6 @@ namespace UnityEngine
 
         public static float smoothDeltaTime { get { return frameDelta; } }
 
-        public static float unscaledDeltaTime { get { return FrameLength; } }
-
         public static float timeSinceLevelLoad { get { return (float)(now - levelLoadedAt); } }
 
         internal static void Reset()

@@ -74,23 +74,21 @@ namespace UnityEngine
             Vector3 pos = position;
             Quaternion rot = rotation;
             Vector3 scale = lossyScale;
-            List<GameObject> tree = TreeObjects();
-            List<bool> before = tree.ConvertAll(g => g.activeInHierarchy);
-            if (parentTransform != null)
-                parentTransform.children.Remove(this);
-            parentTransform = newParent;
-            if (newParent != null)
-                newParent.children.Add(this);
-            if (worldPositionStays)
+            World.ChangeTree(this, () =>
             {
-                position = pos;
-                rotation = rot;
-                Vector3 ps = newParent == null ? Vector3.one : newParent.lossyScale;
-                localScl = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-            }
-            for (int i = 0; i < tree.Count; i++)
-                if (tree[i].activeInHierarchy != before[i])
-                    World.ActiveChanged(tree[i], !before[i]);
+                if (parentTransform != null)
+                    parentTransform.children.Remove(this);
+                parentTransform = newParent;
+                if (newParent != null)
+                    newParent.children.Add(this);
+                if (worldPositionStays)
+                {
+                    position = pos;
+                    rotation = rot;
+                    Vector3 ps = newParent == null ? Vector3.one : newParent.lossyScale;
+                    localScl = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+                }
+            });
         }
 
         static float Div(float a, float b)
@@ -109,11 +107,6 @@ namespace UnityEngine
             Vector3 p = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
             p = Quaternion.Inverse(localRot) * (p - localPos);
             return new Vector3(Div(p.x, localScl.x), Div(p.y, localScl.y), Div(p.z, localScl.z));
-        }
-
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
         }
 
         public void LookAt(Transform target)
@@ -138,17 +131,10 @@ namespace UnityEngine
                 rotation = Quaternion.LookRotation(dir, worldUp);
         }
 
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+        /// <summary>Turns by the angles about its own axes.</summary>
+        public void Rotate(Vector3 eulers)
         {
-            if (relativeTo == Space.Self)
-                localRot = localRot * Quaternion.Euler(eulers);
-            else
-                rotation = Quaternion.Euler(eulers) * rotation;
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
+            localRot = localRot * Quaternion.Euler(eulers);
         }
 
         internal bool IsChildOfOrSame(Transform other)

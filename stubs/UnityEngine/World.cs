@@ -86,7 +86,21 @@ namespace UnityEngine
             }
         }
 
-        internal static void ActiveChanged(GameObject go, bool nowActive)
+        /// <summary>
+        /// Makes a change to the tree under root and sends the life messages of every object whose
+        /// activeInHierarchy it turned.
+        /// </summary>
+        internal static void ChangeTree(Transform root, Action change)
+        {
+            List<GameObject> tree = root.TreeObjects();
+            List<bool> before = tree.ConvertAll(g => g.activeInHierarchy);
+            change();
+            for (int i = 0; i < tree.Count; i++)
+                if (tree[i].activeInHierarchy != before[i])
+                    ActiveChanged(tree[i], !before[i]);
+        }
+
+        static void ActiveChanged(GameObject go, bool nowActive)
         {
             if (deferDepth > 0)
             {
