@@ -40,7 +40,7 @@ namespace Example
             chapters.loadingScreen = loading;
             chapters.buyMenu = new GameObject("BuyMenu");
             chapters.buyMenu.transform.SetParent(chapters.transform, false);
-            chapters.buyMenuTextMesh = Text("Buy menu", chapters.buyMenu.transform);
+            chapters.buyMenuTextMesh = Make<tk2dTextMesh>("Buy menu", chapters.buyMenu.transform);
             Button("Buy", 0f, head, chapters.buyMenu.transform, chapters.PurchaseRequestedChapter);
             chapters.buyMenu.SetActive(false);
             for (int n = 1; n <= 3; n++)
@@ -53,7 +53,7 @@ namespace Example
 
             Menu menu = Make<Menu>("Menu");
             menu.brightnessSprite = Make<tk2dSprite>("Brightness overlay", menu.transform);
-            menu.brightnessStatus = Text("Brightness", menu.transform);
+            menu.brightnessStatus = Make<tk2dTextMesh>("Brightness", menu.transform);
             Button("Brightness down", -45f, head, menu.transform, menu.reduceBrightness);
             Button("Brightness up", -25f, head, menu.transform, menu.increaseBrightness);
         }

@@ -33,11 +33,5 @@ namespace Example
                 go.transform.SetParent(parent, false);
             return go.AddComponent<T>();
         }
-
-        /// <summary>A sprite with a text mesh under it, as the notices and popups use.</summary>
-        public static tk2dTextMesh Text(string name, Transform parent)
-        {
-            return Make<tk2dTextMesh>(name, parent);
-        }
     }
 }

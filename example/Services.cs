@@ -47,10 +47,10 @@ namespace Example
 
             root.notifier = Make<Notifier>("Notifier", t);
             root.notifier.sprite = Make<tk2dSprite>("Note", root.notifier.transform);
-            root.notifier.textMesh = Text("Notice", root.notifier.sprite.transform);
+            root.notifier.textMesh = Make<tk2dTextMesh>("Notice", root.notifier.sprite.transform);
             root.notifier.animator = root.notifier.sprite.gameObject.AddComponent<tk2dSpriteAnimator>();
             root.notifier.spriteSticky = Make<tk2dSprite>("StickyNote", root.notifier.transform);
-            root.notifier.textMeshSticky = Text("Sticky", root.notifier.spriteSticky.transform);
+            root.notifier.textMeshSticky = Make<tk2dTextMesh>("Sticky", root.notifier.spriteSticky.transform);
             root.notifier.animatorSticky = root.notifier.spriteSticky.gameObject.AddComponent<tk2dSpriteAnimator>();
             root.notifier.stickyDismisser = new GameObject("StickyDismisser");
             root.notifier.stickyDismisser.transform.SetParent(root.notifier.transform, false);
@@ -63,7 +63,7 @@ namespace Example
             popup.elements.SetParent(popup.transform, false);
             popup.textElements = new GameObject("TextElements");
             popup.textElements.transform.SetParent(popup.elements, false);
-            popup.msgTextMesh = Text("Popup", popup.textElements.transform);
+            popup.msgTextMesh = Make<tk2dTextMesh>("Popup", popup.textElements.transform);
             popup.textElements.SetActive(false);
             popup.elements.gameObject.SetActive(false);
 

@@ -75,7 +75,7 @@ namespace GameTests
                 witch.corridorPos = At("WitchInCorridor", null, 0, 1, 12);
 
                 book = root.book = Make<TheBook>("Book");
-                book.triggerText = Text("BookText", book.transform);
+                book.triggerText = Make<tk2dTextMesh>("BookText", book.transform);
                 book.mesh = At("Pages", book.transform, 0, 0, 0).gameObject;
                 book.nextPieceAt = "kidsRoom";
                 book.piecesAt = new[] { "hospital", "bedRoom" };
@@ -100,8 +100,8 @@ namespace GameTests
                 game.goBox = Off("GameOverBox");
                 hintMenuChapter1 hm = game.hintMenuC1 = Make<hintMenuChapter1>("HintMenu");
                 hm.elements = new GameObject("HintElements");
-                hm.actionTextMesh = Text("HintAction", hm.transform);
-                hm.descriptionTextMesh = Text("HintDescription", hm.transform);
+                hm.actionTextMesh = Make<tk2dTextMesh>("HintAction", hm.transform);
+                hm.descriptionTextMesh = Make<tk2dTextMesh>("HintDescription", hm.transform);
                 torchMenuChapter1 tm = game.torchesMenuC1 = Make<torchMenuChapter1>("TorchMenu");
                 tm.elements = new GameObject("TorchElements");
                 tm.torchLight = Make<Light>("Torch", head);

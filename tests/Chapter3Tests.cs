@@ -4,6 +4,7 @@ using System.Linq;
 using Example;
 using UnityEngine;
 using Xunit;
+using static Example.Placeholder;
 
 namespace GameTests
 {

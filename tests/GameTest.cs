@@ -28,15 +28,6 @@ namespace GameTests
             try { Directory.Delete(dataPath, true); } catch (IOException) { }
         }
 
-        /// <summary>A new object holding a T, under parent when given.</summary>
-        protected static T Make<T>(string name, Transform parent = null) where T : Component
-        {
-            GameObject go = new GameObject(name);
-            if (parent != null)
-                go.transform.SetParent(parent, false);
-            return go.AddComponent<T>();
-        }
-
         protected static bool Logged(string text)
         {
             foreach (string line in Driver.Log)

@@ -3,6 +3,7 @@ using System.IO;
 using Example;
 using UnityEngine;
 using Xunit;
+using static Example.Placeholder;
 
 namespace GameTests
 {

@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Rendering;
 using Xunit;
+using static Example.Placeholder;
 
 namespace GameTests
 {

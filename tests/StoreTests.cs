@@ -5,6 +5,7 @@ using GameAnalyticsSDK;
 using OnePF;
 using UnityEngine;
 using Xunit;
+using static Example.Placeholder;
 
 namespace GameTests
 {
@@ -23,7 +24,7 @@ namespace GameTests
                 bridge = Services.Build().inApp;
                 menu = Make<ChapterMenu>("ChapterMenu");
                 menu.buyMenu = new GameObject("BuyMenu");
-                menu.buyMenuTextMesh = Placeholder.Text("BuyText", menu.buyMenu.transform);
+                menu.buyMenuTextMesh = Make<tk2dTextMesh>("BuyText", menu.buyMenu.transform);
             });
             Driver.Step();
             InAppBridge.productPurchaseRestored += p => restored.Add(p.key);
