@@ -35,6 +35,12 @@ namespace Example
             loading.gameObject.SetActive(false);
             root.gameHome = Make<GameManagerHome>("GameManagerHome");
             root.gameHome.loadingScreen = loading;
+            root.releaseNotes = Make<ReleaseNotesManager>("ReleaseNotes");
+            root.releaseNotes.notes = new[]
+            {
+                new ReleaseNotesManager.Note { description = "New: set the brightness from the home menu." },
+                new ReleaseNotesManager.Note { description = "New: map your gamepad's buttons." },
+            };
 
             ChapterMenu chapters = Make<ChapterMenu>("ChapterMenu");
             chapters.loadingScreen = loading;

@@ -23,7 +23,7 @@ public class GameManagerHome : MonoBehaviour {
         splashScreenShown = true;    
     }
     void startgame() {
-   
+        Root.ins.releaseNotes.show();
     }
 
 

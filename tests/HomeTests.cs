@@ -53,7 +53,9 @@ namespace GameTests
             GameObject kept = null;
             Driver.RegisterScene("home", () =>
             {
-                Services.Build().gameHome = Make<GameManagerHome>("GameManagerHome");
+                Root root = Services.Build();
+                root.gameHome = Make<GameManagerHome>("GameManagerHome");
+                root.releaseNotes = Make<ReleaseNotesManager>("ReleaseNotes");
                 splash = Make<SplashScreen>("Splash");
                 splash.bg = Sprite("Bg", splash.transform, 1f);
                 splash.images = new SplashScreen.image[3];
@@ -295,7 +297,10 @@ namespace GameTests
             {
                 Driver.Build(() =>
                 {
-                    Services.Build().releaseNotes = notes = Make<ReleaseNotesManager>("ReleaseNotes");
+                    Root root = Services.Build();
+                    root.gameHome = Make<GameManagerHome>("GameManagerHome");
+                    Make<SplashScreen>("Splash").bg = Make<tk2dSprite>("Bg");
+                    root.releaseNotes = notes = Make<ReleaseNotesManager>("ReleaseNotes");
                     notes.notes = new[]
                     {
                         new ReleaseNotesManager.Note { description = "Gamepads can be mapped", notificationTime = 2f, additionalTime = 1f },
@@ -304,8 +309,10 @@ namespace GameTests
                     notes.notes[1].function.AddListener(() => calls++);
                 });
                 ReleaseNotesManager.rNotesOver += () => over++;
+                // With no logo, the splash ends when its background has faded: 0.1 s + 2 s.
+                Driver.Run(2.1f);
+                Assert.False(Logged("[Notice]"));
                 Driver.Step();
-                notes.show();
             };
             build();
             Assert.True(Logged("[Notice] Gamepads can be mapped"));
