@@ -76,7 +76,8 @@ public class GameManagerC3 : MonoBehaviour {
 		// The room must be in the dictionary, otherwise the lookups below throw
 		// KeyNotFoundException.
 		if(roomOnHold.Equals(currentRoomKey)) return;
-		StartCoroutine(putRoomOnHold(currentRoomKey));
+		StopCoroutine("putRoomOnHold");
+		StartCoroutine("putRoomOnHold", currentRoomKey);
 
 		// Story events come first, in list order. Only the first unfinished one plays, and it
 		// stops the casual pick.

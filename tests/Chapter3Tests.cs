@@ -173,6 +173,18 @@ namespace GameTests
             gm.EnteredRoom("hall");
             Assert.True(ev["s1"].gameObject.activeSelf);
             Assert.Equal("first s1 s1", Played);
+            // Hall at 101 s, attic at 162 s (its casual turned off at 163 s): the hall's hold,
+            // replaced, must not free the attic at 201 s; the attic's own ends at 262 s.
+            Driver.Run(61);
+            gm.EnteredRoom("attic");
+            Driver.Run(1);
+            gm.EnteredRoom("attic");
+            Driver.Run(46);
+            gm.EnteredRoom("attic");
+            Assert.False(ev["c2"].gameObject.activeSelf);
+            Driver.Run(54);
+            gm.EnteredRoom("attic");
+            Assert.True(ev["c2"].gameObject.activeSelf);
         }
 
         [Fact]
