@@ -69,13 +69,6 @@ namespace UnityEngine
                 s.Stop();
         }
 
-        public void Stop(string name)
-        {
-            AnimationState s = State(name);
-            if (s != null)
-                s.Stop();
-        }
-
         public bool IsPlaying(string name)
         {
             AnimationState s = State(name);

@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         public float length;
 
-        public AnimationClip() { }
-
         public AnimationClip(string name, float length)
         {
             this.name = name;

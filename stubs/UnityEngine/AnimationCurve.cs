@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public AnimationCurve() : this(new Keyframe[0]) { }
 
-        public int length { get { return keys.Length; } }
-
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);

@@ -9,7 +9,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public bool loop;
-        public float time;
         public AudioRolloffMode rolloffMode;
         double startedAt = -1;
         internal readonly List<AudioClip> oneShots = new List<AudioClip>();

@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original)
         {
             GameObject source = original as GameObject;
             if (source == null)
@@ -25,13 +25,6 @@ namespace UnityEngine
                     if (pair.Key is Component && !(pair.Key is Transform))
                         CopyFields((Component)pair.Key, (Component)pair.Value, map);
                 copy.name = source.name + "(Clone)";
-                if (parent != null)
-                    copy.transform.SetParent(parent, false);
-                if (position.HasValue)
-                {
-                    copy.transform.position = position.Value;
-                    copy.transform.rotation = rotation.Value;
-                }
                 return (Object)map[original];
             }
             finally

@@ -1,6 +1,4 @@
 // Stand-in for Unity's Component: what every component of a GameObject shares.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -29,8 +27,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {

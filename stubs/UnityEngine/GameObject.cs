@@ -15,8 +15,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -59,6 +57,8 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            if (type == typeof(Transform))
+                return transform;
             foreach (object a in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
                 RequireComponent r = (RequireComponent)a;

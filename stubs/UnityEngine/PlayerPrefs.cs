@@ -84,11 +84,5 @@ namespace UnityEngine
             Values[key] = value;
             Save();
         }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
     }
 }

@@ -54,8 +54,6 @@ namespace UnityEngine
             download.Wait();
         }
 
-        public bool isDone { get { return download.IsCompleted; } }
-
         public string error { get { WaitDone(); return failure; } }
 
         public byte[] bytes { get { WaitDone(); return data; } }

@@ -19,9 +19,4 @@ public class tk2dSpriteAnimator : MonoBehaviour
     {
         currentClip = null;
     }
-
-    public bool IsPlaying(string name)
-    {
-        return currentClip == name;
-    }
 }
