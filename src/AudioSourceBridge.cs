@@ -7,6 +7,7 @@ public class AudioSourceBridge : MonoBehaviour {
 
 	public AudioSource audioComp;
 	private float cachedVol;
+	private bool fading;
 	
 	public void Play(AudioClip clip , bool loop , float fadeInTime){
 
@@ -19,11 +20,13 @@ public class AudioSourceBridge : MonoBehaviour {
 		}
 
 		audioComp.loop = loop;
-		cachedVol = audioComp.volume;
+		// During a fade the volume is part way, so the original level cached before it is kept.
+		if(!fading) cachedVol = audioComp.volume;
 		audioComp.clip = clip;
 
 		// Cancels any running fade so two fades never fight over the volume.
 		StopAllCoroutines();
+		fading = true;
 
 		StartCoroutine(fadeIn_c(fadeInTime));
 
@@ -43,6 +46,7 @@ public class AudioSourceBridge : MonoBehaviour {
 		}
 
 		audioComp.volume = cachedVol;
+		fading = false;
 	}
 
 	public void Stop(float fadeOutTime){
@@ -50,6 +54,7 @@ public class AudioSourceBridge : MonoBehaviour {
 		if( audioComp == null ) return;
 
 		StopAllCoroutines();
+		fading = true;
 
 		StartCoroutine(fadeOut_c(fadeOutTime));
 	}
@@ -65,6 +70,7 @@ public class AudioSourceBridge : MonoBehaviour {
 		// The volume is reset after stopping so the next Play starts from the original level.
 		audioComp.Stop();
 		audioComp.volume = cachedVol;
+		fading = false;
 	}
 
 	public void PlayOneShot(AudioClip clip){

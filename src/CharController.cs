@@ -43,7 +43,7 @@ public class CharController : MonoBehaviour {
     void OnCollisionEnter(Collision other)
     {
         print("dfg");
-        if(other.collider.gameObject.layer.Equals((int)layerToMove))
+        if(((1 << other.collider.gameObject.layer) & layerToMove) != 0)
         {
             interrupted = true;
         }

@@ -79,6 +79,7 @@ public class Character : MonoBehaviour {
         StartCoroutine("walking");
         if (animations != null && animations.IsPlaying("breathe")) {
             animations.Stop();
+            currentAnimation = null;
         }
         if (ccBridge == null) {
             // Without a bridge, the walking state is passed on by message to other components on

@@ -108,6 +108,7 @@ public class CharacterControllerBridge : MonoBehaviour {
 		if(mtp_cor != null){
 			noGravity = false;
 			StopCoroutine(mtp_cor);
+			mtp_cor = null;
 		}
 	}
 

@@ -126,7 +126,7 @@ public class CharacterHead : MonoBehaviour {
             if (where_ == "book") {
                 // Keeps the current yaw and roll and only tilts the pitch to 5 degrees above the
                 // start pitch.
-                finalRotation.eulerAngles = initRot.eulerAngles + new Vector3(5, rotatingHead.localRotation.eulerAngles.y, rotatingHead.localRotation.eulerAngles.z);
+                finalRotation.eulerAngles = new Vector3(initRot.eulerAngles.x + 5, rotatingHead.localRotation.eulerAngles.y, rotatingHead.localRotation.eulerAngles.z);
             }
             if (where_ == "window") {
                 // LookAt turns the head straight away; the resulting local angles become the

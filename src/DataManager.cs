@@ -68,9 +68,15 @@ public class DataManager : MonoBehaviour
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(fileLocation, FileMode.Open);
-            persistentData = (PersistedData)bf.Deserialize(file);
-            instance.data = persistentData;
-            file.Close();
+            try
+            {
+                persistentData = (PersistedData)bf.Deserialize(file);
+                instance.data = persistentData;
+            }
+            finally
+            {
+                file.Close();
+            }
         }
     }
 }

@@ -169,10 +169,14 @@ public class Popup : MonoBehaviour
 			}
 
 			GameObject tempGo = pendingCalls[0].game_object;
+			pendingCalls.RemoveAt (0);
 			if (tempGo != null)
 			{
-				pendingCalls.RemoveAt (0);
 				pop_ins (null, tempGo);
+			}
+			else
+			{
+				processPendings ();
 			}
 		}
 	}

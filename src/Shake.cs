@@ -19,6 +19,11 @@ public class Shake : MonoBehaviour {
         cachedPos = transform.localPosition;
     }
 
+    void OnDisable()
+    {
+        CharacterControllerBridge.landed -= charLandShake;
+    }
+
     public void charLandShake(float height)
     {
         // Landing height is scaled by 0.1, so a 5-unit fall multiplies the curve values by 0.5.
@@ -27,8 +32,8 @@ public class Shake : MonoBehaviour {
         
     IEnumerator landShake_c(float _impact)
     {
-        AnimationCurve animX = fallY;
-        AnimationCurve animY = fallX;
+        AnimationCurve animX = fallX;
+        AnimationCurve animY = fallY;
         float le = 20.0f;
         float _x = 0.0f, _y = 0.0f;
         float impact = _impact;
@@ -52,8 +57,8 @@ public class Shake : MonoBehaviour {
 
     IEnumerator gunShake_c(float _impact)
     {
-        AnimationCurve animX = fallY;
-        AnimationCurve animY = fallX;
+        AnimationCurve animX = fallX;
+        AnimationCurve animY = fallY;
         float le = 10.0f;
         float _x = 0.0f, _y = 0.0f;
         // Gun impact is scaled by 0.02 and the vertical by a further 0.25; impact 10 gives 0.2 on

@@ -18,7 +18,7 @@ public class Sounds
 
     public void PlaySound()
     {
-        for (int i = 0; i < soundClips.Count; i++)
+        if (soundClips.Count > 0)
         {
             var randomSoundClip = soundClips[Random.Range(0, soundClips.Count)];
             if (Sound.instance == null)

@@ -46,6 +46,9 @@ public class Vibrate : MonoBehaviour {
 		freq = 1f/frequency;
 		amtPos = positionIntensity;
 		amtRot = rotationIntensity;
+		// Smooth mode eases toward both targets, so an axis group that is off rests where it is.
+		targetPosition = cachedPos;
+		targetRotation = cachedRot;
 		StartCoroutine ("shake_c");
 		if (smooth) {
 			StartCoroutine("smoothShake_c");

@@ -122,10 +122,11 @@ public class charInteract : MonoBehaviour {
             totalWaitTime += character.animations.GetClip(interactionPoints[currentPathPoint].animation).length;
         }
         currentPathPoint ++;
-        // The interaction ends early on the last point so that new interactions can start during
-        // its final wait.
+        // The interaction ends on reaching the last point, so new interactions can start while its
+        // animation plays; nothing is left to do after its wait.
         if (currentPathPoint >= interactionPoints.Length) {
             endInteraction();
+            yield break;
         }
         yield return new WaitForSeconds(totalWaitTime);
         if (interrupted) {

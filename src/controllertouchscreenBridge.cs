@@ -91,6 +91,7 @@ public class controllerTouchscreenBridge : MonoBehaviour {
         {
             Controller.js_head.y = 0f;
         }
+        lastPos = currentPos;
     }
 
     void endTouch()

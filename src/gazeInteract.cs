@@ -51,7 +51,7 @@ public class gazeInteract:MonoBehaviour {
     }
 
     /// <summary>
-    /// Exit handlers run only inside range, or with no range set. When out of range, processRay has
+    /// Exit handlers run with no range set, or while the enter is in effect; otherwise processRay has
     /// already run the exit (or it never ran the enter), so only the reset is needed.
     /// </summary>
     public void rayOut()
@@ -60,7 +60,7 @@ public class gazeInteract:MonoBehaviour {
         {
             actionOnGazeExit();
             reset();
-        }else if(Vector3.Distance(gazeCaster.castPoint.position, transform.position) < limitDistance)
+        }else if(effectiveFocus)
         {
             actionOnGazeExit();
             reset();

@@ -91,10 +91,15 @@ namespace GameTests
             Driver.Run(0.5f);
             Assert.False(source.isPlaying);
             Assert.Equal(0.8f, source.volume, 4);
+            bridge.Stop(0.5f);
+            Driver.Run(0.25f);
+            bridge.Play(Clip("song", 60f), true, 1f);
+            Driver.Run(1.2f);
+            Assert.Equal(0.8f, source.volume, 4);
         }
 
         [Fact]
-        public void Sounds_PlayAfterDelaysThroughSound()
+        public void Sounds_PlayOneRandomClipAfterItsDelayThroughSound()
         {
             AudioSource source = Make<AudioSource>("Source");
             Sounds sounds = new Sounds { source = source };
@@ -106,8 +111,8 @@ namespace GameTests
             Driver.Run(0.45f);
             Assert.Empty(source.OneShots);
             Driver.Run(0.6f);
-            Assert.Equal(2, source.OneShots.Count);
-            Assert.All(source.OneShots, c => Assert.True(c == x || c == y));
+            AudioClip played = Assert.Single(source.OneShots);
+            Assert.True(played == x || played == y);
         }
     }
 }

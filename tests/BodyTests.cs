@@ -104,6 +104,9 @@ namespace GameTests
             ch.legsJammed = false;
             ch.toggleWalk();
             Assert.True(ch.animations.IsPlaying("breathe"));
+            ch.toggleWalk();
+            ch.toggleWalk();
+            Assert.True(ch.animations.IsPlaying("breathe"), "breathes again after a second walk");
             Vector3 stop = ch.transform.position;
             Driver.Run(1f);
             Near(stop, ch.transform.position);
@@ -130,6 +133,10 @@ namespace GameTests
                 CharController legs = ch.gameObject.AddComponent<CharController>();
                 legs.rotationParent = head.transform;
                 legs.speed = 0.1f;
+                legs.layerToMove = 1 << 8;
+                BoxCollider wall = Make<BoxCollider>("Wall");
+                wall.gameObject.layer = 8;
+                wall.transform.position = new Vector3(0, 1, 1.2f);
             }
             Driver.Step();
             ch.walk();
@@ -139,6 +146,7 @@ namespace GameTests
             float z = ch.transform.position.z;
             Driver.Run(0.5f);
             Assert.Equal(z, ch.transform.position.z, 4);
+            Assert.Equal(!cardboard, ch.GetComponent<CharController>()?.interrupted ?? false);
         }
 
         [Fact]
@@ -314,6 +322,25 @@ namespace GameTests
             ch.transform.position = new Vector3(0, 1.08f, 0);
             Driver.Run(0.5f);
             Assert.Single(falls);
+            ch.camShake.gameObject.SetActive(false);
+            ch.transform.position = new Vector3(0, 3, 0);
+            Driver.Run(0.8f);
+            Assert.Equal(2, falls.Count);
+            Assert.False(Logged("inactive"), "a disabled shake no longer hears landings");
+        }
+
+        [Fact]
+        public void AnInteractionEndedAtItsLastPointLeavesTheNextOneInCharge()
+        {
+            Scene();
+            charInteract first = Make<charInteract>("Lever"), second = Make<charInteract>("Chest");
+            first.interactionPoints = new[] { new charInteract.InteractionPoint { waitTime = 1 } };
+            second.interactionPoints = new[] { new charInteract.InteractionPoint { waitTime = 5 }, new charInteract.InteractionPoint() };
+            first.interact();
+            Driver.Run(0.5f);
+            second.interact();
+            Driver.Run(1f);
+            Assert.Same(second, ch.c2.currentlyInteractingWith);
         }
 
         [Fact]
@@ -345,13 +372,16 @@ namespace GameTests
         {
             Scene();
             Driver.Seed(3);
-            Vibrate v = null;
+            Vibrate v = null, sway = null;
             Driver.Build(() =>
             {
                 v = Make<Vibrate>("Lamp");
                 v.transform.localPosition = new Vector3(1, 2, 3);
                 v.beginOnEnable = v.position = v.xPos = v.yPos = true;
                 v.positionIntensity = 0.1f;
+                sway = Make<Vibrate>("Sway");
+                sway.transform.localEulerAngles = new Vector3(0, 30, 0);
+                sway.beginOnEnable = sway.position = sway.xPos = sway.smooth = true;
             });
             ch.camShake.amount = 0.05f;
             ch.camShake.frequency = 20;
@@ -359,6 +389,7 @@ namespace GameTests
             ch.camShake.start(0.5f);
             Driver.Run(0.3f);
             Assert.InRange(Vector3.Distance(new Vector3(1, 2, 3), v.transform.localPosition), 0.001f, 0.15f);
+            Assert.Equal(30f, sway.transform.localEulerAngles.y, 1);
             Assert.InRange(Cam.localPosition.magnitude, 0.001f, 0.08f);
             Assert.NotEqual(Vector3.zero, ch.headBob.transform.localPosition);
             v.SendMessage("End");

@@ -112,8 +112,10 @@ namespace GameTests
             Driver.SetTouches(new Vector2(100, 100));
             Driver.Step(2);
             Driver.SetTouches(new Vector2(120, 95));
-            Driver.Step(2);
+            Driver.Step();
             Assert.Equal(new[] { 1f, -1f }, new[] { c.js_head.x, c.js_head.y });
+            Driver.Step();
+            Assert.Equal(new[] { 0f, 0f }, new[] { c.js_head.x, c.js_head.y });
             Driver.SetTouches();
             Driver.Step(2);
             Assert.Equal(new[] { 0f, 0f }, new[] { c.js_head.x, c.js_head.y });

@@ -86,6 +86,11 @@ namespace GameTests
             caster.transform.position = new Vector3(0, 0, 2.5f);
             Driver.Run(1.5f);
             Assert.Equal("enter exit enter focus ", events);
+            caster.transform.position = Vector3.zero;
+            caster.transform.localEulerAngles = new Vector3(0, 180, 0);
+            Driver.Step();
+            Driver.TapKey(KeyCode.Space);
+            Assert.Equal("enter exit enter focus exit ", events);
         }
     }
 }

@@ -98,6 +98,16 @@ namespace GameTests
             Assert.Equal(new Vector3(1, 2, 3), card.transform.localPosition);
             Assert.False(card.activeSelf);
             Assert.False(p.elements.gameObject.activeSelf);
+
+            GameObject gone = new GameObject("Gone");
+            Popup.Text("Up");
+            Popup.Object(gone);
+            Popup.Text("After");
+            Object.Destroy(gone);
+            Driver.Run(1f);
+            Driver.TapKey(KeyCode.Space);
+            Driver.Run(0.3f);
+            Assert.Equal("After", p.msgTextMesh.text);
         }
 
         [Fact]
