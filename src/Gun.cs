@@ -11,18 +11,20 @@ public class Gun : MonoBehaviour {
 	public AudioSource sound;
 
 	Coroutine flash_c_r;
+	Vector3 tempScale;
 
 	public void shoot(){
 		Root.ins.gameC2.commonPool.spawn(bulletName , nozzle.position , null , false , nozzle.eulerAngles , null);
-		// Cancels the previous flash, so rapid shots restart the scale-up from zero.
+		// Cancels the previous flash and restores its full size, so rapid shots restart the scale-up from zero.
 		if(flash_c_r != null){
 			StopCoroutine(flash_c_r);
+			flash_s.scale = tempScale;
 		}
 		flash_c_r = StartCoroutine(muzzleFlash());
 	}
 
 	IEnumerator muzzleFlash(){
-		Vector3 tempScale = flash_s.scale;
+		tempScale = flash_s.scale;
 		sound.Play();
 		flash.SetActive(true);
 		for(int i = 0 ; i < 3 ; i ++){

@@ -779,6 +779,10 @@ public class Chapter2Tests : GameTest
         Driver.Run(1.7f);
         Assert.False(b.gameObject.activeSelf);
         Assert.Equal(50f, Vector3.Distance(gun.nozzle.position, b.transform.position), 2);
+        gun.shoot();
+        gun.shoot(); // a shot mid-flash flashes at full size again
+        Driver.Run(0.1f);
+        Assert.Equal(Vector3.one, gun.flash_s.scale);
     }
 
     void Shown(string key)
