@@ -83,11 +83,18 @@ public class makdaa : MonoBehaviour
 
     public void takeHitSpidey()
     {
+        // A dead spider takes no more hits.
+        if (health <= 0)
+        {
+            return;
+        }
+
         sound.Stop();
         sound.clip = hitSound;
         sound.Play();
 
         StopCoroutine("attackJon_c");
+        StopCoroutine("getHit_c");
         StartCoroutine("getHit_c");
     }
     IEnumerator getHit_c()
@@ -169,6 +176,8 @@ public class makdaa : MonoBehaviour
         health = 100;
         lookAtComp.enabled = true;
         StopCoroutine("attackJon_c");
+        StopCoroutine("getHit_c");
+        StopCoroutine("coverDiamond");
         pbmComp.stopMoving();
     }
 }

@@ -292,11 +292,30 @@ public class Chapter2Tests : GameTest
         Put(4f); // the spider drops on the diamond
         Driver.Run(2f);
         Assert.Equal(At(8f), em.m_makdaa.makdaaTransform.position);
-        Put(6f); // it patrols; five bullets bring it down
-        Assert.True(em.m_makdaa.trigger.activeSelf);
+        Put(6f); // it patrols
+        makdaa mk = em.m_makdaa;
+        Assert.True(mk.trigger.activeSelf);
+        mk.takeHitSpidey();
+        Driver.Run(1f);
+        mk.takeHitSpidey(); // a hit while down keeps it down its whole wait
+        Driver.Run(2.5f);
+        Assert.False(mk.trigger.activeSelf);
+        for (int i = 0; i < 2; i++) // a death while it is down or dropping resets it, and it stays up
+        {
+            jon.affectHealth(-100);
+            Driver.Run(4f);
+            Assert.True(mk.makdaaTransform.position == mk.topPos && !mk.trigger.activeSelf);
+            gm.gameOverMsg.dismiss();
+            Put(2f);
+            Put(4f);
+        }
+        Driver.Run(2f);
+        Put(6f); // five bullets bring it down
         jon.shoot();
         Until(() => em.baseEvent.completed, 40f);
         jon.stopShooting();
+        mk.takeHitSpidey(); // no hit after its death
+        Assert.Equal(0, mk.health);
         Assert.True(Saved("ev_spider") == 3 && em.diamond.pickTrigger.activeSelf && Logged("[Sticky] " + S("LeverIntro")) && Sent("SpiderChamber"));
         Assert.DoesNotContain(t, g => g.activeSelf);
         Driver.LoadScene("chapter2");
