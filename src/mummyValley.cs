@@ -41,7 +41,7 @@ public class mummyValley : MonoBehaviour
     public void stopAct()
     {
         StopCoroutine("goUp");
-        StopCoroutine("goUp");
+        StopCoroutine("die_c");
         mummyTransform.gameObject.SetActive(false);
     }
 
@@ -68,9 +68,7 @@ public class mummyValley : MonoBehaviour
         // Each path is a transform whose children are the waypoints, walked in child order.
         Transform pp = pps[Random.Range(0, pps.Length)];
 
-        // The loop bound comes from the number of paths, not from the chosen path's child count,
-        // so every path needs at least pps.Length children.
-        for (int p = 0; p < pps.Length - 1; p++)
+        for (int p = 0; p < pp.childCount - 1; p++)
         {
             Vector3 _ip = pp.GetChild(p).position;
             Vector3 _fp = pp.GetChild(p + 1).position;

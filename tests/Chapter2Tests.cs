@@ -573,8 +573,8 @@ public class Chapter2Tests : GameTest
             mv = cl.chela = Fill(Make<mummyValley>("Mummy"));
             On(mv.trigger = Zone<colliderBridge>("MummyTrigger", 6f).gameObject, mv.act);
             mv.trigger.SetActive(false);
-            mv.pps = new Transform[2];
-            for (int p = 0; p < 2; p++)
+            mv.pps = new Transform[3]; // each of two points
+            for (int p = 0; p < 3; p++)
             {
                 mv.pps[p] = new GameObject("Path" + p).transform;
                 Point("A", At(12f, 0f)).SetParent(mv.pps[p]);
@@ -606,7 +606,9 @@ public class Chapter2Tests : GameTest
         Assert.False(mv.animComp.IsPlaying("crawl"));
         Driver.Run(0.2f);
         Assert.True(mv.animComp.IsPlaying("crawl") && jon.health == 70);
-        jon.affectHealth(-100); // a death sends Cleopatra and her mummy away
+        mv.die();
+        jon.affectHealth(-100); // a death, even while the mummy dies, sends Cleopatra and her mummy away
+        Driver.Run(6.1f);
         Assert.True(!cleo.gameObject.activeSelf && !mv.mummyTransform.gameObject.activeSelf && ecc.baseEvent.triggers[0].activeSelf);
     }
 
