@@ -38,7 +38,7 @@ public class treasureBoxC2 : MonoBehaviour
 
     public void pick()
     {
-        pickTrigger.SetActive(true);
+        pickTrigger.SetActive(false);
 
         // Saves right away so the unlock survives a quit.
         DataManager.persistentData.c2ChestCollected = true;

@@ -754,7 +754,7 @@ public class Chapter2Tests : GameTest
         Driver.Run(3f);
         Assert.True(DataManager.persistentData.Chapter3Unlocked && ef.fPatch.goHomeBtn.activeSelf && chest.pickTrigger.activeSelf);
         chest.pick();
-        Assert.True(DataManager.persistentData.c2ChestCollected);
+        Assert.True(DataManager.persistentData.c2ChestCollected && !chest.pickTrigger.activeSelf);
     }
 
     [Fact]
