@@ -74,6 +74,8 @@ public class event_anaconda : MonoBehaviour
     IEnumerator dropbox_c(int ind)
     {
         Transform box = Boxes[ind];
+        // Both are set already only for the later of the two drops.
+        bool later = droppedBox[0] && droppedBox[1];
 
         Vector3 ip = new Vector3(box.localPosition.x, heightUp, box.localPosition.z);
         Vector3 fp = new Vector3(box.localPosition.x, heightDropped, box.localPosition.z);
@@ -95,8 +97,8 @@ public class event_anaconda : MonoBehaviour
             }
         }
 
-        // Checked after each drop ends, so only the later of the two drops can fail the chamber.
-        if (droppedBox[0] && droppedBox[1])
+        // Checked after the later drop ends, so only it can fail the chamber.
+        if (later && droppedBox[0] && droppedBox[1])
         {
             if (!theAnaconda.dead)
             {

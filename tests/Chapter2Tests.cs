@@ -461,6 +461,13 @@ public class Chapter2Tests : GameTest
         Until(() => jon.legsJammed, 1.2f);
         AssertFailed(S("YouFailed"), S("AnacondaSpared"), chamberBookmark.Key.snake);
         Assert.True(Saved("ev_snake") == -1 && ea.Boxes[0].localPosition.y == 5f && !ea.BoxDeathTriggers[0].activeSelf && !ea.snakeInvoker.activeSelf);
+        gm.gameOverMsg.dismiss();
+        Put(2f);
+        ea.dropBox(0);
+        Driver.Run(0.3f);
+        ea.dropBox(1); // the second while the first falls fails it once too
+        Driver.Run(2.5f);
+        Assert.Equal(2, Count("You failed!"));
 
         gm.gameOverMsg.dismiss();
         Put(2f);
