@@ -23,6 +23,8 @@ public class batParty : MonoBehaviour
 
     public void start()
     {
+        // Bats and the timer of an earlier start stop first.
+        StopAllCoroutines();
         leaderAnimComp.Play();
 
         // Plays the sound with a 1 sample delay.
@@ -69,6 +71,7 @@ public class batParty : MonoBehaviour
 
     public void finish()
     {
+        StopAllCoroutines();
         baseEvent.activeTriggers();
         leaderTransform.gameObject.SetActive(false);
     }

@@ -51,6 +51,8 @@ public class diamondC2 : MonoBehaviour
         {
             pickInternal();
             unlockInternal();
+            // A collected gem shows no rings.
+            StopCoroutine("ringAnim");
             return;
         }
 
@@ -128,6 +130,7 @@ public class diamondC2 : MonoBehaviour
     {
         info.unlocked = true;
         pickTrigger.SetActive(true);
+        StopCoroutine("ringAnim");
         StartCoroutine("ringAnim");
 
         // The key appears at this gem when it is unlocked with exactly three gems already

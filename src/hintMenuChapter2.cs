@@ -42,8 +42,9 @@ public class hintMenuChapter2 : MonoBehaviour {
 			actionTextMesh.text = Localizer.getString ("GetHint");
 			descriptionTextMesh.text = Localizer.getString ("GetHintDesc");
 		}
-		// Started by name, so the timer can be stopped by name. It closes the prompt after 10
-		// seconds if nothing is chosen.
+		// Started by name, so the timer of an earlier open can be stopped by name. It closes the
+		// prompt after 10 seconds if nothing is chosen.
+		StopCoroutine("autoClose");
 		StartCoroutine("autoClose");
 	}
 

@@ -119,8 +119,8 @@ public class mummyCorridor : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops the approach and retreats after 2s; an attack reaching targetPos also starts runAway,
-    /// so both may run.
+    /// Stops the approach and retreats after 2s; a runAway already running, from an attack that
+    /// reached targetPos or an earlier damage, starts over.
     /// </summary>
     public void damage()
     {
@@ -128,6 +128,7 @@ public class mummyCorridor : MonoBehaviour
         animComp.Play("attack");
         Root.ins.character.affectHealth(-50);
         Root.ins.character.camShake.gunShake(3f);
+        StopCoroutine("runAway");
         StartCoroutine("runAway");
     }
 

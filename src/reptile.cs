@@ -176,10 +176,11 @@ public class reptile : MonoBehaviour
             return;
         }
 
-        // A bullet breaks off a running charge; attacking is cleared by hand because the stopped
-        // coroutine never reaches its own reset.
+        // A bullet breaks off a running charge; attacking and swinging are cleared by hand because
+        // the stopped coroutine never reaches its own reset.
         StopCoroutine("attack_c");
         attacking = false;
+        swinging = false;
 
         StartCoroutine("tookBullet_c");
     }

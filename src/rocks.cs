@@ -23,6 +23,7 @@ public class rocks : MonoBehaviour
             return;
         }
 
+        fallen = true;
         StartCoroutine("fall_c");
     }
 
@@ -41,9 +42,6 @@ public class rocks : MonoBehaviour
         Root.ins.character.camShake.start(0.8f);
         yield return new WaitForSeconds(0.8f);
         Root.ins.character.camShake.charLandShake(1);
-
-        // Set only at the end, so fall() called during the drop starts a second run.
-        fallen = true;
     }
 
 
