@@ -7,14 +7,18 @@ public class GameManagerHome : MonoBehaviour {
     public static bool splashScreenShown;
 
     /// <summary>
-    /// The handlers are added to static events and are never removed, so each time this scene
-    /// loads, another pair is added.
+    /// The handlers are added to static events and removed when this manager is destroyed, so
+    /// each load of this scene holds one pair.
     /// </summary>
     void Start() {
         Load();
 
         SplashScreen.smfLogo += new System.Action(dalnorelLogoAppeared);
         SplashScreen.finished += new System.Action(startgame);
+    }
+    void OnDestroy() {
+        SplashScreen.smfLogo -= new System.Action(dalnorelLogoAppeared);
+        SplashScreen.finished -= new System.Action(startgame);
     }
     void Load() {
 

@@ -22,9 +22,9 @@ public class Menu : MonoBehaviour {
     private IEnumerator loading_c() {
         AsyncOperation loadingOp = Application.LoadLevelAsync("Main");
         // With activation off, progress stops at 0.9 and isDone stays false until activation is
-        // allowed.
+        // allowed, so the wait ends at 0.9.
         loadingOp.allowSceneActivation = false;
-        while (!loadingOp.isDone) {
+        while (loadingOp.progress < 0.9f) {
             lProgress = loadingOp.progress;
             yield return null;
         }

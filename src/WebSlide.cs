@@ -61,6 +61,7 @@ public class WebSlide : MonoBehaviour
 		else
 		{	
 			Log ("Failed to retreive json");
+			yield break;
 		}
 
 		JsonToCollection ();

@@ -284,6 +284,10 @@ namespace GameTests
                 menu.increaseBrightness();
             Assert.Equal("100", menu.brightnessStatus.text);
             Assert.Equal(0f, menu.brightnessSprite.color.a);
+            Marker("Main");
+            menu.StartCoroutine("loading_c");
+            Driver.Step(3);
+            Assert.Equal("Main", Driver.LoadedScene);
         }
 
         // Job 4
@@ -389,6 +393,7 @@ namespace GameTests
         {
             WebSlide web = Slides(new System.Uri(Path.Combine(dataPath, "missing.txt")).AbsoluteUri);
             Assert.True(Logged("Failed to retreive json"));
+            Assert.False(Logged("Error"));
             Assert.Equal(0, web.imgsParent.childCount);
         }
 
