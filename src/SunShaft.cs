@@ -28,8 +28,7 @@ public class SunShaft : MonoBehaviour {
 
 
 	/// <summary>
-	/// defRotation keeps the other two angles, but refresh never applies it, so only the chosen
-	/// axis survives.
+	/// defRotation keeps the other two angles, and refresh adds the chosen axis's angle to it.
 	/// </summary>
 	void OnEnable(){
 		print (Mathf.Atan (1f)*Mathf.Rad2Deg);
@@ -98,7 +97,7 @@ public class SunShaft : MonoBehaviour {
 		}
 		
 		// Rotating the shaft to face the light.
-		transform.eulerAngles =  rotationAxisVector * shaftAngle;
+		transform.eulerAngles = defRotation + rotationAxisVector * shaftAngle;
 		
 	}
 

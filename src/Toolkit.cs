@@ -10,7 +10,7 @@ public class Toolkit : MonoBehaviour {
 	IEnumerator fadeout_c(tk2dSprite _sprite, float _length, bool _deactivate)
 	{
 		Color cachedColor = _sprite.color;
-		float fr = _length * 30;
+		float fr = System.Math.Max (_length * 30, 1);
 		for (int i = 1; i < fr + 1; i++)
 		{
 			float a = Mathf.Lerp (cachedColor.a, 0, i / fr);

@@ -46,7 +46,7 @@ public class Water_Standard : MonoBehaviour {
         StartCoroutine("flow");
         
         // Only the first layer's normal strength is animated; the other layers only scroll.
-        StartCoroutine(animateNormalScale(layers[0]));
+        StartCoroutine("animateNormalScale", layers[0]);
     }
 
     IEnumerator flow()
@@ -99,13 +99,13 @@ public class Water_Standard : MonoBehaviour {
     }
 
     /// <summary>
-    /// Stops only the scroll coroutine; the normal-scale coroutine started in StartFlow is not
-    /// stopped here.
+    /// Stops the scroll and the normal-scale coroutines started in StartFlow.
     /// </summary>
     public void StopFlow()
     {
         if (!flowing) { return; }
         StopCoroutine("flow");
+        StopCoroutine("animateNormalScale");
         flowing = false;
     }
 

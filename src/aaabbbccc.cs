@@ -25,7 +25,7 @@ public class aaabbbccc : MonoBehaviour {
             yAngle += 180.0f;
         }else if(dir.x > 0.0f)
         {
-            yAngle += 270.0f;
+            yAngle += 360.0f;
         }
 
         // Positive when this object is above the other one.

@@ -74,7 +74,7 @@ public class meshMasher : MonoBehaviour {
 				{ 
 					filteredrenderers[i].transform.localScale = Vector3.one; 
 				}
-                string s = filteredrenderers[i].transform.parent.name;
+                string s = filteredrenderers[i].transform.parent != null ? filteredrenderers[i].transform.parent.name : "";
                 badScale += (s + "/" + filteredrenderers[i].transform.name + "\n");
             }
             try
@@ -84,7 +84,7 @@ public class meshMasher : MonoBehaviour {
                 if(filteredrenderers[i].transform.GetComponent<MeshFilter>().sharedMesh.vertices.Length > 299)
                 {
                     if (act) { filteredrenderers[i].gameObject.SetActive(false); }
-                    string s = filteredrenderers[i].transform.parent.name;
+                    string s = filteredrenderers[i].transform.parent != null ? filteredrenderers[i].transform.parent.name : "";
                     s = s + "/" + filteredrenderers[i].transform.name + " " + filteredrenderers[i].transform.GetComponent<MeshFilter>().sharedMesh.vertices.Length.ToString();
                     badMesh += (s + "\n");
                 }

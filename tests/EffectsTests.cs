@@ -101,6 +101,23 @@ namespace GameTests
         }
 
         [Fact]
+        public void Water_StopFlowStopsScrollAndNormalSwing()
+        {
+            Material sea = new Material(new Shader());
+            sea.SetFloat("_BumpScale", 1f);
+            Water_Standard water = Make<Water_Standard>("Water");
+            water.layers = new[] { new Water_Standard.Layer { material = sea, normals = 1f } };
+            water.speed = new Vector2(0.001f, 0f);
+            water.StartFlow();
+            Driver.Run(1f);
+            water.StopFlow();
+            float bump = sea.GetFloat("_BumpScale");
+            Vector2 offset = sea.mainTextureOffset;
+            Driver.Run(1f);
+            Assert.True(bump != 1f && bump == sea.GetFloat("_BumpScale") && offset == sea.mainTextureOffset);
+        }
+
+        [Fact]
         public void CycleChildren_ShowsOneInTurn_InvokesAtIndexWhenAlive()
         {
             CycleChildsActiveState cycle = null;

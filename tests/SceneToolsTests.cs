@@ -224,9 +224,11 @@ namespace GameTests
             statue.gameObject.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new Vector3[300] };
             wall.gameObject.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new Vector3[299] };
             wall.gameObject.layer = 16;
+            MeshRenderer rock = Make<MeshRenderer>("Rock");
+            rock.transform.localScale = 2 * Vector3.one;
             meshMasher masher = Make<meshMasher>("Masher", room);
             masher.pointOut();
-            Assert.True(masher.badScale == "Room/Chair\n" && masher.badMesh == "Room/Statue 300\n" && Logged("Room/Chair"));
+            Assert.True(masher.badScale == "Room/Chair\n/Rock\n" && masher.badMesh == "Room/Statue 300\n" && Logged("Room/Chair"));
             masher.act = true;
             masher.pointOut();
             Assert.True(chair.transform.localScale == Vector3.one && !statue.gameObject.activeSelf);
@@ -252,6 +254,11 @@ namespace GameTests
             sender.message = "tell";
             sender.sendMsg();
             Assert.True(Logged("new Quaternion" + Quaternion.Euler(0, 90, 0)));
+            aaabbbccc yaw = Make<aaabbbccc>("Yaw");
+            BoxCollider other = Make<BoxCollider>("Other");
+            other.transform.position = new Vector3(-1, 0, 1);
+            yaw.SendMessage("OnTriggerStay", other);
+            Assert.Equal(315f, yaw.yAngle, 3);
         }
     }
 }
