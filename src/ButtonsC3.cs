@@ -9,6 +9,10 @@ public class ButtonsC3 : MonoBehaviour {
 		controller.btn_a += btn_a;
 	}
 
+	void OnDestroy(){
+		controller.btn_a -= btn_a;
+	}
+
 	void btn_a(){
 		Character.instance.c3.helper.toggleWalk();
 	}

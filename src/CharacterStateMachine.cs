@@ -53,11 +53,11 @@ public class CharacterStateMachine : MonoBehaviour {
 			return;
 		}
         
-        switchingState = true;
         previousState = currentState;
-    	// An unknown key throws here after switchingState has been set, so later changes stay
-    	// blocked.
+    	// An unknown key throws here before switchingState is set, so later changes still go
+    	// through.
     	currentState = statesDictionary[stateKey];
+        switchingState = true;
         StartCoroutine("UndoingPrevState");
     }
     IEnumerator UndoingPrevState() {

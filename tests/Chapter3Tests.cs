@@ -296,6 +296,14 @@ namespace GameTests
             Driver.Run(2);
             Assert.Equal("walk stop sit getUp walk", Played);
             Assert.True(ch.isWalking);
+            Assert.Throws<KeyNotFoundException>(() => sm.ChangeState("Lying"));
+            ch.c3.helper.toggleWalk();
+            Assert.Equal("Standing", sm.currentState.key);
+            Driver.Run(1);
+            Driver.RegisterScene("home", () => { controller pad = Make<controller>("Pad"); pad.gameObject.AddComponent<controllerKeyboardBridge>().Controller = pad; });
+            Driver.LoadScene("home");
+            Driver.TapKey(KeyCode.Space);
+            Assert.False(Logged("Error"));
         }
 
         [Fact]
