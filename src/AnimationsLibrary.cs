@@ -23,7 +23,7 @@ public class AnimationsLibrary : MonoBehaviour
             _transition = linear;
 
         Color cachedColor = _sprite.color;
-        float fr = (_length * 30f);
+        float fr = System.Math.Max(_length * 30f, 1);
         for (int i = 1; i < fr + 1; i++)
         {
             float a = Mathf.Lerp(cachedColor.a, 0f, _transition.Evaluate((float)i / fr));
@@ -45,7 +45,7 @@ public class AnimationsLibrary : MonoBehaviour
             _transition = linear;
 
         Color cachedColor = _txtMesh.color;
-        float fr = (_length * 30);
+        float fr = System.Math.Max(_length * 30, 1);
         for (int i = 1; i < fr + 1; i++)
         {
             float a = Mathf.Lerp(cachedColor.a, 0f, _transition.Evaluate((float)i / fr));
@@ -69,7 +69,7 @@ public class AnimationsLibrary : MonoBehaviour
             _transition = linear;
 
         Color cachedColor = _sprite.color;
-        float fr = (_length * 30f);
+        float fr = System.Math.Max(_length * 30f, 1);
         for (int i = 1; i < fr + 1; i++)
         {
             float a = Mathf.Lerp(0f, 1f, _transition.Evaluate((float)i / fr));
@@ -89,7 +89,7 @@ public class AnimationsLibrary : MonoBehaviour
             _transition = linear;
 
         Color cachedColor = _txtMesh.color;
-        float fr = (_length * 30f);
+        float fr = System.Math.Max(_length * 30f, 1);
         for (int i = 1; i < fr + 1; i++)
         {
             float a = Mathf.Lerp(0f, 1f, _transition.Evaluate((float)i / fr));
