@@ -44,8 +44,7 @@ public class CorridorEventsManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// 99 means pick at random. Any other value is an index into notCompletedEvents, not into
-	/// eventTransforms.
+	/// 99 means pick at random. Any other value is an index into eventTransforms.
 	/// </summary>
 	public void setUpAnEvent (int spl=99) {
 		if (currentEvent != null) {
@@ -65,7 +64,7 @@ public class CorridorEventsManager : MonoBehaviour {
 		// unfinished event.
 		int rand = Random.Range(0, notCompletedEvents.Count);
 		if (spl != 99) {
-			rand = spl;
+			rand = notCompletedEvents.IndexOf(eventTransforms[spl]);
 		}
 
 

@@ -199,6 +199,8 @@ namespace GameTests
             Assert.True(trail.helper.eventCompleted && !trail.bloodTrail.activeSelf);
             Assert.Same(frames.transform, game.corridorEvents.currentEvent);
             Assert.True(frames.helper.triggers[0].gameObject.activeSelf);
+            game.corridorEvents.demandAnEvent(1);
+            Assert.Same(frames.transform, game.corridorEvents.currentEvent);
             Driver.Run(1);
             Assert.True(bathroom.roomsDoor.GetComponent<Animation>().IsPlaying("doorOpen2"));
             Driver.Run(5);
