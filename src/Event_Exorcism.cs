@@ -152,6 +152,7 @@ public class Event_Exorcism : MonoBehaviour {
 
 		// Control returns only after the witch has been repositioned and made active.
 		Root.ins.character.manuallyControlled = true;
+		Root.ins.character.legsJammed = false;
 	}
 
 	/// <summary>

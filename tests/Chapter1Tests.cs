@@ -315,7 +315,7 @@ namespace GameTests
             Driver.Run(5);
             Assert.Equal(1f, Time.timeScale);
             Assert.Equal(walls.position, witch.transform.position);
-            Assert.True(game.goBox.activeSelf && !exo.windowFx.activeSelf && ch.manuallyControlled);
+            Assert.True(game.goBox.activeSelf && !exo.windowFx.activeSelf && ch.manuallyControlled && !ch.legsJammed);
             Assert.False(root.musicPlayer.ambientSounds.isPlaying || root.musicPlayer.randomBG.play);
             Assert.Contains("Complete:Chapter1:Completed", GameAnalytics.Sent);
             DataManager.persistentData = new PersistedData();
