@@ -35,6 +35,7 @@ public class Event_Window : MonoBehaviour {
         StopCoroutine("randomThunder");
 
         parts.gameObject.SetActive(false);
+        _light.intensity = cachedIntensity;
     }
     void Start() {
 
@@ -60,13 +61,13 @@ public class Event_Window : MonoBehaviour {
 					parts.gameObject.SetActive (false);
 				}
 
-				// Offsets accumulate and intensity is never restored to cachedIntensity, so it can
-				// drift.
-				_light.intensity += finDif;
+				// Each step jumps around cachedIntensity, which is restored after the burst.
+				_light.intensity = cachedIntensity + finDif;
                 yield return new WaitForSeconds(Root.ins.nw * 3);
                }
          
 			parts.gameObject.SetActive (false);
+			_light.intensity = cachedIntensity;
 
 			// Integer Random.Range gives a 10 to 19 s wait between bursts.
 			yield return new WaitForSeconds (UnityEngine.Random.Range (10, 20));

@@ -146,8 +146,11 @@ namespace GameTests
             Assert.True(root.thunder.eventRunning && root.thunder.thunderSound.isPlaying);
             Assert.True(music.ambientSounds.isPlaying && music.randomBG.play && !music.backgroundMusic.isPlaying);
             Assert.True(Logged("[Popup] " + Localizer.getString("introOneC1")));
-            Driver.Run(2.1f);
+            Driver.Run(1);
+            Assert.InRange(root.thunder._light.intensity, .1f, 1.9f);
+            Driver.Run(1.1f);
             Assert.Equal(0f, game.blackSprite.color.a);
+            Assert.Equal(1f, root.thunder._light.intensity);
             Assert.True(windowSounds.cricket.isPlaying && windowSounds.rain.isPlaying && windowSounds.owl.play);
             Popup.instance.dismiss();
             Driver.Run(.5f);
@@ -195,7 +198,7 @@ namespace GameTests
             Assert.True(trail.bloodTrail.activeSelf);
             Driver.Run(1);
             Assert.Equal(Root.roomName.bathroom, ch.c1.currentRoom);
-            Assert.True(inside.activeSelf && !root.thunder.eventRunning && !ch.isWalking);
+            Assert.True(inside.activeSelf && !root.thunder.eventRunning && !ch.isWalking && root.thunder._light.intensity == 1);
             Assert.True(trail.helper.eventCompleted && !trail.bloodTrail.activeSelf);
             Assert.Same(frames.transform, game.corridorEvents.currentEvent);
             Assert.True(frames.helper.triggers[0].gameObject.activeSelf);
