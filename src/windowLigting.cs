@@ -20,7 +20,7 @@ public class windowLigting : MonoBehaviour {
 
 	public void startLigting() {
 		isLit = true;
-		StartCoroutine(randomThunder());
+		StartCoroutine("randomThunder");
 	}
 
 	/// <summary>
@@ -61,9 +61,10 @@ public class windowLigting : MonoBehaviour {
 	}
 
 	public void stopLigting() {
-		// The loops check isLit after each wait, so clearing it ends them at their next step.
+		// The thunder stops at once; the flicker loop checks isLit after each wait, so clearing it
+		// ends that loop at its next step.
 		isLit = false;
-		StopCoroutine(randomThunder());
+		StopCoroutine("randomThunder");
 		parts.gameObject.SetActive(false);
 	}
 }

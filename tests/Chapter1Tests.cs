@@ -156,6 +156,21 @@ namespace GameTests
             Driver.Run(.5f);
             Assert.True(Logged("[Popup] " + Localizer.getString("introTwoC1")));
 
+            // The window's lightning, switched off and on again in its wait, thunders once.
+            GameObject g = Off("WindowLighting");
+            windowLigting wl = g.AddComponent<windowLigting>();
+            wl.parts = new GameObject("Bolt").transform;
+            wl._light = g.AddComponent<Light>();
+            wl.thunderSound = Sound(g, "thunder", 1);
+            g.SetActive(true);
+            Driver.Run(5);
+            wl.enabled = false;
+            wl.enabled = true;
+            Assert.True(wl.thunderSound.isPlaying);
+            Driver.Run(1.05f);
+            for (int i = 0; i < 258; i++, Driver.Step())
+                Assert.False(wl.thunderSound.isPlaying);
+
             ch.c1.currentRoom = Root.roomName.kids;
             root.buttons.exitGame();
             Driver.Run(.5f);
