@@ -44,7 +44,7 @@ public class CorridorEventsManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// 99 means pick at random. Any other value is an index into eventTransforms.
+	/// 99 or -1 means pick at random. Any other value is an index into eventTransforms.
 	/// </summary>
 	public void setUpAnEvent (int spl=99) {
 		if (currentEvent != null) {
@@ -63,7 +63,7 @@ public class CorridorEventsManager : MonoBehaviour {
 		// The int overload excludes the count, so this picks a valid index. It needs at least one
 		// unfinished event.
 		int rand = Random.Range(0, notCompletedEvents.Count);
-		if (spl != 99) {
+		if (spl != 99 && spl != -1) {
 			rand = notCompletedEvents.IndexOf(eventTransforms[spl]);
 		}
 

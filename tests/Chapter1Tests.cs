@@ -461,10 +461,12 @@ namespace GameTests
                 Helper(radio, Trig(radio.transform, 0, 7, false), Trig(radio.transform, -8, 4.5f));
                 bedroom.eventTransforms = new[] { suicide.transform, radio.transform };
                 leave = Trig(bedroom.transform, 0, -3, false, true).transform;
+                game.corridorEvents.startEv = -1;
             });
             Transform doorway = bedroom.transform.GetChild(0);
             Animation door = bedroom.roomsDoor.GetComponent<Animation>();
             Driver.Step(2);
+            Assert.NotNull(game.corridorEvents.currentEvent);
             Go(doorway);
             Assert.True(radio.p1 && shelf.gameObject.activeInHierarchy);
             Driver.Run(1);
