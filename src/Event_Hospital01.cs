@@ -48,6 +48,9 @@ public class Event_Hospital01 : MonoBehaviour {
 		box.reset();
 		m_door.close("doorCloseI", Root.ins.sfxLib.doorClose);
 		coyote.Stop();
+		panic.Stop();
+		StopAllCoroutines();
+		ghost.gameObject.SetActive(false);
 		helper.triggersNeeded(null);
 		room.SetActive(false);
 		p1 = p2 = p3 = p4 = false;

@@ -500,6 +500,7 @@ namespace GameTests
         public void Hospital_CompletesOnlyWhenAllFourStepsRunInOneVisit()
         {
             Event_Hospital e = null;
+            Event_Hospital02 f = null;
             GameObject inside = null;
             Transform ghost = null;
             House(() =>
@@ -516,6 +517,14 @@ namespace GameTests
                 e.ghost = ghost;
                 ghost.gameObject.SetActive(false);
                 Row(e, "sssp");
+                f = Make<Event_Hospital02>("Hospital02");
+                f.room = Off("Inside02");
+                f.m_door = Door("Door02", 44, .5f);
+                f.box = e.box;
+                f.coyote = Sound(f.gameObject, "coyote", 0);
+                f.panic = Sound(f.gameObject, "panic", 0);
+                f.ghost = Off("Ghost02").transform;
+                Row(f, "sssp", 40);
             });
             Driver.Step(2);
             e.SetupEvent();
@@ -546,6 +555,17 @@ namespace GameTests
             Assert.False(ghost.gameObject.activeSelf);
             Away();
             Assert.True(e.helper.eventCompleted && !inside.activeSelf);
+
+            // Left before the ghost of the shorter variant came in: it stays out.
+            f.SetupEvent();
+            for (int i = 0; i < 3; i++)
+            {
+                Go(f.helper.triggers[i]);
+                Driver.Run(4);
+            }
+            f.StopEvent();
+            Driver.Run(1.5f);
+            Assert.False(f.ghost.gameObject.activeSelf || f.panic.isPlaying || f.helper.eventCompleted);
         }
 
         [Fact]
