@@ -73,14 +73,13 @@ public class RoomEventsManager : MonoBehaviour {
         if(supportsBoss){
             possibleOptions.Add(WhatToDo.bringBoss);
         }
-        if(supportsEventlessEntry){
+        if(supportsEventlessEntry || possibleOptions.Count == 0){
             possibleOptions.Add(WhatToDo.nothing);
         }
 
         if (randomiseEvents)
         {
-            // Throws if possibleOptions is empty, e.g. no events left with neither boss nor
-            // eventless entry supported.
+            // With no events left and neither the boss nor an eventless entry, the room is empty.
             whatToDo = possibleOptions[Random.Range(0,possibleOptions.Count)];
 
             // silent overrides the random choice, forcing an empty room.

@@ -494,6 +494,12 @@ namespace GameTests
             Assert.Contains(root.sfxLib.witchAttack, witch.sounds.OneShots);
             Driver.Run(2);
             Assert.Equal(root.blackHole.position, witch.transform.position);
+            Go(leave);
+            bedroom.supportsBoss = false;
+            Driver.Run(4);
+            Go(doorway);
+            Driver.Run(1.1f);
+            Assert.True(bedroom.nullEventRunning && door.IsPlaying("doorOpen2"));
         }
 
         [Fact]
