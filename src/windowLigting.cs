@@ -39,9 +39,9 @@ public class windowLigting : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// One thunder burst is ten random jumps of up to ±90% of the starting intensity, each
-	/// Root.ins.nw * 3 apart. Then it waits 5 to 9 whole seconds, because the int Random.Range
-	/// excludes its upper bound.
+	/// One thunder burst is ten random jumps of up to ±90% around the starting intensity, each
+	/// Root.ins.nw * 3 apart, and the light goes back to it. Then it waits 5 to 9 whole seconds,
+	/// because the int Random.Range excludes its upper bound.
 	/// </summary>
 	public IEnumerator randomThunder() {
 		parts.gameObject.SetActive(true);
@@ -52,9 +52,10 @@ public class windowLigting : MonoBehaviour {
 
 			for (int i = 0; i < 10; i ++) {
 				float dif = cachedIntensity * (thunderStrength / 100);
-				_light.intensity += Random.Range(-dif, dif);
+				_light.intensity = cachedIntensity + Random.Range(-dif, dif);
 				yield return new WaitForSeconds(Root.ins.nw * 3);
 			}
+			_light.intensity = cachedIntensity;
 
 			yield return new WaitForSeconds(Random.Range(5, 10));
 		}

@@ -167,7 +167,10 @@ namespace GameTests
             wl.enabled = false;
             wl.enabled = true;
             Assert.True(wl.thunderSound.isPlaying);
-            Driver.Run(1.05f);
+            Driver.Run(.3f);
+            Assert.InRange(wl._light.intensity, .1f, 1.9f);
+            Driver.Run(.75f);
+            Assert.Equal(1f, wl._light.intensity);
             for (int i = 0; i < 258; i++, Driver.Step())
                 Assert.False(wl.thunderSound.isPlaying);
 
