@@ -33,7 +33,7 @@ public class windowLigting : MonoBehaviour {
 
 		while (isLit) {
 			float dif = cachedIntensity * (effectStrength / 100);
-			_light.intensity += Random.Range(-dif, dif);
+			_light.intensity = cachedIntensity + Random.Range(-dif, dif);
 			yield return new WaitForSeconds(Root.ins.nw);
 		}
 	}
