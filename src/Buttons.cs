@@ -103,6 +103,7 @@ public class Buttons : MonoBehaviour
         
         infoUp = true;
         infoWarn.SetActive(true);
+        StopCoroutine("infoBtn_c");
         StartCoroutine("infoBtn_c");        
     }
 
@@ -133,6 +134,7 @@ public class Buttons : MonoBehaviour
 
         hintMenuUp = true;
         Root.ins.game.hintMenuC1.open();
+        StopCoroutine("hintBtn_c");
         StartCoroutine("hintBtn_c");
     }
 
@@ -163,6 +165,7 @@ public class Buttons : MonoBehaviour
         
         torchesMenuUp = true;
         Root.ins.game.torchesMenuC1.open();
+        StopCoroutine("torchesBtn_c");
         StartCoroutine("torchesBtn_c");
     }
 
