@@ -42,6 +42,7 @@ public class Event_Mothership : MonoBehaviour {
         StopCoroutine("partOne");
         // Both named coroutines must be stopped, since partTwo may already be running after 2 s.
         StopCoroutine("partTwo");
+        kidStop();
 
         horse.transform.GetComponent<Animation>().Stop();
         babybed.transform.GetComponent<Animation>().Stop();
