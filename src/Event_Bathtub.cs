@@ -38,6 +38,7 @@ public class Event_Bathtub : MonoBehaviour {
 		helper.triggersNeeded(null);
 		room.SetActive(false, .5f);
 		bathtubAnimations.Stop();
+		StopCoroutine("screamingHand");
 		bathtubAnimations.gameObject.SetActive(false);
 		room.transform.GetComponent<RoomEventsManager>().currentEvent = null;
 	}
