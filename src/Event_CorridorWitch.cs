@@ -29,6 +29,7 @@ public class Event_CorridorWitch : MonoBehaviour {
 		helper.triggersNeeded(null);
 		p1 = false;
 		p2 = false;
+		StopCoroutine("automaticFinish");
 		Root.ins.boss.disappearToBlackhole();
 	}
 
