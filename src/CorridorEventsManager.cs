@@ -60,8 +60,10 @@ public class CorridorEventsManager : MonoBehaviour {
 			}
 		}
 		
-		// The int overload excludes the count, so this picks a valid index. It needs at least one
-		// unfinished event.
+		// With every event finished the corridor stays empty.
+		if (notCompletedEvents.Count == 0) { currentEvent = null; return; }
+
+		// The int overload excludes the count, so this picks a valid index.
 		int rand = Random.Range(0, notCompletedEvents.Count);
 		if (spl != 99 && spl != -1) {
 			rand = notCompletedEvents.IndexOf(eventTransforms[spl]);

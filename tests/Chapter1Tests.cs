@@ -222,6 +222,9 @@ namespace GameTests
             Assert.True(frames.helper.triggers[0].gameObject.activeSelf);
             game.corridorEvents.demandAnEvent(1);
             Assert.Same(frames.transform, game.corridorEvents.currentEvent);
+            frames.helper.eventCompleted = true;
+            game.corridorEvents.setUpAnEvent();
+            Assert.Null(game.corridorEvents.currentEvent);
             Driver.Run(1);
             Assert.True(bathroom.roomsDoor.GetComponent<Animation>().IsPlaying("doorOpen2"));
             Driver.Run(5);
