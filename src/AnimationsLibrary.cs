@@ -120,9 +120,9 @@ public class AnimationsLibrary : MonoBehaviour
         for (int i = 1; i < l + 1; i++)
         {
             if (local)
-                transfrm.localPosition = Vector3.Lerp(initPos, finPos, (float)transition.Evaluate((float)i / l));
+                transfrm.localPosition = Vector3.Lerp(initPos, finPos, transition.Evaluate((float)i / l));
             else
-                transfrm.position = Vector3.Lerp(initPos, finPos, (float)transition.Evaluate((float)i / l));
+                transfrm.position = Vector3.Lerp(initPos, finPos, transition.Evaluate((float)i / l));
             yield return new WaitForSeconds(0.033f);
         }
 	}
@@ -141,7 +141,7 @@ public class AnimationsLibrary : MonoBehaviour
 
         for (int i = 1; i < l + 1; i++)
         {
-            sprite.scale = Vector3.Lerp(initScale, finScale, (float)i / l * 1f);
+            sprite.scale = Vector3.Lerp(initScale, finScale, (float)i / l);
             yield return new WaitForSeconds(0.02f);
         }
     }
@@ -160,7 +160,7 @@ public class AnimationsLibrary : MonoBehaviour
 
         for (int i = 1; i < l + 1; i++)
         {
-            transfrm.localScale = Vector3.Lerp(initScale, finScale, (float)i / l * 1f);
+            transfrm.localScale = Vector3.Lerp(initScale, finScale, (float)i / l);
             yield return new WaitForSeconds(0.02f);
         }
     }
@@ -185,9 +185,9 @@ public class AnimationsLibrary : MonoBehaviour
 
         for (int i = 1; i <= l; i++)
         {
-            tempX = Mathf.LerpAngle(initRot.x, finRot.x, (float)transition.Evaluate((float)i / l));
-            tempY = Mathf.LerpAngle(initRot.y, finRot.y, (float)transition.Evaluate((float)i / l));
-            tempZ = Mathf.LerpAngle(initRot.z, finRot.z, (float)transition.Evaluate((float)i / l));
+            tempX = Mathf.LerpAngle(initRot.x, finRot.x, transition.Evaluate((float)i / l));
+            tempY = Mathf.LerpAngle(initRot.y, finRot.y, transition.Evaluate((float)i / l));
+            tempZ = Mathf.LerpAngle(initRot.z, finRot.z, transition.Evaluate((float)i / l));
 
             transfrm.localEulerAngles = new Vector3(tempX, tempY, tempZ);
             yield return new WaitForSeconds(0.02f);

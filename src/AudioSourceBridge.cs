@@ -41,7 +41,7 @@ public class AudioSourceBridge : MonoBehaviour {
 		float fr = fadeInTime * 30 + 1;
 
 		for(int i = 1; i < fr + 1; i ++){
-			audioComp.volume = Mathf.Lerp(0 , cachedVol , (i/fr) * 1 );
+			audioComp.volume = Mathf.Lerp(0 , cachedVol , (i/fr) );
 			yield return new WaitForSeconds(0.03f);
 		}
 
@@ -64,7 +64,7 @@ public class AudioSourceBridge : MonoBehaviour {
 		float fr = fadeOutTime * 30 + 1;
 
 		for(int i = 1; i < fr; i ++){
-			audioComp.volume = Mathf.Lerp(cachedVol , 0 , (i/fr) * 1 );
+			audioComp.volume = Mathf.Lerp(cachedVol , 0 , (i/fr) );
 			yield return new WaitForSeconds(0.03f);
 		}
 		// The volume is reset after stopping so the next Play starts from the original level.

@@ -226,7 +226,7 @@ public class Character : MonoBehaviour {
         float a_cached = blackoutSprite.color.a;
         float a = a_cached;
         for (int i=0; i<f+1; i++) {
-            a = Mathf.Lerp(a_cached, 1f, (i/(f*1f)));
+            a = Mathf.Lerp(a_cached, 1f, (i/f));
             // The clamp keeps the alpha from ever dropping below where it started.
             a = Mathf.Clamp(a, a_cached, 1);
             blackoutSprite.color = new Color(0, 0, 0, a);
@@ -249,7 +249,7 @@ public class Character : MonoBehaviour {
         float a_cached = blackoutSprite.color.a;
         float a = a_cached;
         for (int i=0; i<f+1; i++) {
-            a = Mathf.Lerp(a_cached, 0, (i/(f*1f)));
+            a = Mathf.Lerp(a_cached, 0, (i/f));
             blackoutSprite.color = new Color(0, 0, 0, a);
             yield return new WaitForSeconds(0.02f);
         }

@@ -90,7 +90,7 @@ public class CharacterControllerBridge : MonoBehaviour {
 		
 		// Steps = distance × 100 / speed / multiplySpeed, each 0.015 s; 2 units at speed 10 gives
 		// 20 steps, about 0.3 s.
-		int fr = (int)((Vector3.Distance(initPos , finaPos) * 100*1/speed*1/multiplySpeed) );
+		int fr = (int)((Vector3.Distance(initPos , finaPos) * 100/speed/multiplySpeed) );
 
 		for(int i = 1 ; i < fr + 1; i ++){
 			transform.position = Vector3.Lerp(initPos , finaPos , i*1f/fr);

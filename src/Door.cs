@@ -216,9 +216,9 @@ public class Door : MonoBehaviour {
         {
             // LerpAngle takes the shorter way round, so 350 to 10 degrees turns through 0, not
             // back through 180.
-            tempX = Mathf.LerpAngle(initRot.x, finRot.x, (i / l) * 1);
-            tempY = Mathf.LerpAngle(initRot.y, finRot.y, (i / l) * 1);
-            tempZ = Mathf.LerpAngle(initRot.z, finRot.z, (i / l) * 1);
+            tempX = Mathf.LerpAngle(initRot.x, finRot.x, i / l);
+            tempY = Mathf.LerpAngle(initRot.y, finRot.y, i / l);
+            tempZ = Mathf.LerpAngle(initRot.z, finRot.z, i / l);
             transfrm.localEulerAngles = new Vector3(tempX, tempY, tempZ);
             yield return new WaitForSeconds(0.02f);
         }

@@ -14,7 +14,7 @@ public class SpriteBridge : MonoBehaviour {
 		}
 	}
 	#region alpha
-	public void ChangeOpacity(float to, float time = (float)0){
+	public void ChangeOpacity(float to, float time = 0f){
 		setSprite ();
 		initA = sprite.color.a;
 		finA = to;
@@ -24,7 +24,7 @@ public class SpriteBridge : MonoBehaviour {
 		}
 		cr = StartCoroutine (fadeout_c (time));
 	}
-	public void ChangeOpacityFrom(float from, float to, float time = (float)0){
+	public void ChangeOpacityFrom(float from, float to, float time = 0f){
 		setSprite ();
 		initA = from;
 		finA = to;
@@ -41,7 +41,7 @@ public class SpriteBridge : MonoBehaviour {
 		float fr = Mathf.Clamp(_time*50f,1f,_time*50f);
 		int i = 1;
 		while (i<fr+1f) {
-			float a = Mathf.Lerp (initA, finA, (float)i / fr * 1f);
+			float a = Mathf.Lerp (initA, finA, (float)i / fr);
 			sprite.color = new Color (sprite.color.r, sprite.color.g, sprite.color.b, a);
 			yield return new WaitForSeconds(0.02f);
 			i++;

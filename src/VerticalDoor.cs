@@ -82,7 +82,7 @@ public class VerticalDoor : MonoBehaviour {
 		// 60 steps of 0.02 s give roughly 1.2 s of motion. Stepping i from 1 to 60 ends exactly on
 		// the target.
 		for (int i = 1; i < until + 1; i++) {
-            rods.localPosition = Vector3.Lerp(closePos, openPos, i / until * 1);
+            rods.localPosition = Vector3.Lerp(closePos, openPos, i / until);
             yield return new WaitForSeconds(0.02f);
 		}
 		this.info.open = true;
@@ -105,7 +105,7 @@ public class VerticalDoor : MonoBehaviour {
         float until = 60;
         for (int i = 1; i < until + 1; i++)
         {
-            rods.localPosition = Vector3.Lerp(openPos, closePos, i / until * 1);
+            rods.localPosition = Vector3.Lerp(openPos, closePos, i / until);
             yield return new WaitForSeconds(0.02f);
         }
         this.info.open = false;

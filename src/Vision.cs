@@ -85,7 +85,7 @@ public abstract class Vision : MonoBehaviour {
 		appearOverridden();
 		// 51 steps of 0.02 s; the last is 50/50, so the lift ends at rest.
 		for(int i = 0; i <= l; i++){
-			elements.localPosition = Vector3.Lerp(bottomPos, Vector3.zero, (i/l)*1);
+			elements.localPosition = Vector3.Lerp(bottomPos, Vector3.zero, i/l);
 			yield return new WaitForSeconds(0.02f);
 		}
 	}
@@ -93,7 +93,7 @@ public abstract class Vision : MonoBehaviour {
 	IEnumerator disappearStyleLift() {
 		Root.ins.character.blackout(0.8f);
 		for(int i = 0; i < l; i++){
-			elements.localPosition = Vector3.Lerp(Vector3.zero, bottomPos, (i/l)*1);
+			elements.localPosition = Vector3.Lerp(Vector3.zero, bottomPos, i/l);
 			yield return new WaitForSeconds(0.02f);
 		}
 		disappearOverridden();

@@ -88,7 +88,7 @@ public class Water_Standard : MonoBehaviour {
 
             for (int i = 0; i < l; i++)
             {
-                layer.material.SetFloat("_BumpScale", Mathf.Lerp(layer.sNorm, layer.tNorm, ((float)i / l) * 1.0f));
+                layer.material.SetFloat("_BumpScale", Mathf.Lerp(layer.sNorm, layer.tNorm, (float)i / l));
                 yield return new WaitForSeconds(0.02f);
             }
 

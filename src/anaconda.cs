@@ -50,7 +50,7 @@ public class anaconda : MonoBehaviour {
 		// 430 steps of 0.02 s take about 8.6 s. i stops at 429, so the snake never quite reaches
 		// fp.
 		for (int i = 0; i < until; i++) {
-			this.ast.localPosition = Vector3.Lerp(ip,fp,i / until * 1);
+			this.ast.localPosition = Vector3.Lerp(ip,fp,i / until);
 			yield return new WaitForSeconds(0.02f);
 		}
 
@@ -88,7 +88,7 @@ public class anaconda : MonoBehaviour {
         float until = 230;
         for (int i = 0; i < until; i++)
         {
-            this.snakesTransform.position = Vector3.Lerp(appearPos, attackPos, i / until * 1);
+            this.snakesTransform.position = Vector3.Lerp(appearPos, attackPos, i / until);
             // At step 80 of 230 the head stops tracking, so the strike keeps its last heading.
             if (i == 80)
             {

@@ -90,7 +90,7 @@ public class anibus : MonoBehaviour {
 
         for (int i = 0; i < until; i++)
         {
-            elements.position = Vector3.Lerp(ip, fp, i / until * 1);
+            elements.position = Vector3.Lerp(ip, fp, i / until);
             yield return new WaitForSeconds(0.02f);
         }
 
@@ -123,7 +123,7 @@ public class anibus : MonoBehaviour {
 
         // A hit on visionMask within the distance means something blocks the view. A clear line
         // starts the attack.
-        if (Physics.Raycast(ray, out hit, Vector3.Distance(this.visionPoint.position,this.visionPointTarget.position), (int)visionMask))
+        if (Physics.Raycast(ray, out hit, Vector3.Distance(this.visionPoint.position,this.visionPointTarget.position), visionMask))
         {
             Debug.DrawLine(ray.origin,hit.point);
             print("pillar hai tere mere beech me");
@@ -155,7 +155,7 @@ public class anibus : MonoBehaviour {
         float until = 50;
         for (int i = 1; i < until + 1; i++)
         {
-            elements.position = Vector3.Lerp(ip, fp, i / until * 1);
+            elements.position = Vector3.Lerp(ip, fp, i / until);
             yield return new WaitForSeconds(0.02f);
         }
 

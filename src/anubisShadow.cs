@@ -52,7 +52,7 @@ public class anubisShadow : MonoBehaviour {
         // 200 steps of 0.02 s give about 4 s of walking before the figure is hidden.
         for (int i = 0; i < until; i++)
         {
-            anibusTransform.position = Vector3.Lerp(ip, fp, i / until * 1);
+            anibusTransform.position = Vector3.Lerp(ip, fp, i / until);
             yield return new WaitForSeconds(0.02f);
         }
 
@@ -79,7 +79,7 @@ public class anubisShadow : MonoBehaviour {
         float until = 150;
         for (int i = 0; i < until; i++)
         {
-            anibusTransform.position = Vector3.Lerp(ip, fp, i / until * 1);
+            anibusTransform.position = Vector3.Lerp(ip, fp, i / until);
             yield return new WaitForSeconds(0.02f);
         }
 

@@ -43,7 +43,7 @@ public class chainedPlatform : MonoBehaviour {
 		for (int i = 1; i < until + 1; i++) {
 			// The lerp starts from the current position, so a move that is stopped halfway
 			// continues smoothly.
-			this.transform.localPosition = Vector3.Lerp(ip,upPos,i / until * 1);
+			this.transform.localPosition = Vector3.Lerp(ip,upPos,i / until);
 			yield return new WaitForSeconds(0.02f);
 		}
         this.reflectorComp.isOn = false;
@@ -66,7 +66,7 @@ public class chainedPlatform : MonoBehaviour {
 		float until = 160;
 		for (int i = 1; i < until+1; i++) {
             
-			this.transform.localPosition = Vector3.Lerp(ip,downPos,i / until * 1);
+			this.transform.localPosition = Vector3.Lerp(ip,downPos,i / until);
 			yield return new WaitForSeconds(0.02f);
 		}
         this.audComp.Stop();

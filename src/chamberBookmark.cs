@@ -71,14 +71,14 @@ public class chamberBookmark : MonoBehaviour
         // about 0.2s per fade.
         for (int i = 0; i < l + 1f; i++)
         {
-            bg.color = Color.Lerp(new Color(0f, 0f, 0f, 0f), Color.white, (i / l) * 1f);
+            bg.color = Color.Lerp(new Color(0f, 0f, 0f, 0f), Color.white, i / l);
             yield return new WaitForSeconds(0.02f);
         }
         yield return new WaitForSeconds(2f);
 
         for (int i = 0; i < l + 1f; i++)
         {
-            bg.color = Color.Lerp(Color.white, new Color(0f, 0f, 0f, 0f), (i / l) * 1f);
+            bg.color = Color.Lerp(Color.white, new Color(0f, 0f, 0f, 0f), i / l);
             yield return new WaitForSeconds(0.02f);
         }
     }

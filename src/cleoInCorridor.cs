@@ -36,7 +36,7 @@ public class cleoInCorridor : MonoBehaviour
         cleo.gameObject.SetActive(true);
         for (int i = 0; i <= l; i++)
         {
-            cleo.position = Vector3.Lerp(ip.position, fp.position, (i / l) * 1f);
+            cleo.position = Vector3.Lerp(ip.position, fp.position, (i / l));
             yield return new WaitForSeconds(0.02f);
         }
         cleo.gameObject.SetActive(false);

@@ -41,7 +41,7 @@ public class cleopatra : MonoBehaviour
             cleopatra_t.position = Vector3.Lerp(
                 bridgeStartPos.position,
                 bridgeEndPos.position,
-                (i / l) * 1f);
+                (i / l));
             yield return new WaitForSeconds(0.02f);
         }
         
@@ -81,7 +81,7 @@ public class cleopatra : MonoBehaviour
             cleopatra_t.position = Vector3.Lerp(
                 valleyDownPos.position,
                 valleyUpPos.position,
-                (i / l) * 1f);
+                (i / l));
             yield return new WaitForSeconds(0.02f);
         }
     }

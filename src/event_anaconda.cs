@@ -85,7 +85,7 @@ public class event_anaconda : MonoBehaviour
 
         for (int i = 1; i < l + 1; i++)
         {
-            box.localPosition = Vector3.Lerp(ip, fp, i / l * 1f);
+            box.localPosition = Vector3.Lerp(ip, fp, i / l);
 
             yield return new WaitForSeconds(0.02f);
 

@@ -90,9 +90,9 @@ public class event_final : MonoBehaviour
         // i < l stops one step short of fr1 and fr2, so the gates end just before the full angle.
         for (int i = 0; i < l; i++)
         {
-            gate1Pivot.rotation = Quaternion.Lerp(ir, fr1, i / l * 1f);
+            gate1Pivot.rotation = Quaternion.Lerp(ir, fr1, i / l);
 
-            gate2Pivot.rotation = Quaternion.Lerp(ir, fr2, i / l * 1f);
+            gate2Pivot.rotation = Quaternion.Lerp(ir, fr2, i / l);
 
             yield return new WaitForSeconds(0.02f);
         }

@@ -38,7 +38,7 @@ public class lever : MonoBehaviour
         // Starting at 1 skips the pose already held and ends at t = 1 exactly.
         for (int i = 1; i < l + 1; i++)
         {
-            handle.localRotation = Quaternion.Lerp(initRot, finRot, (i / l) * 1f);
+            handle.localRotation = Quaternion.Lerp(initRot, finRot, i / l);
             yield return new WaitForSeconds(0.03f);
         }
         pulledAlready = true;
@@ -51,7 +51,7 @@ public class lever : MonoBehaviour
         audSource.Play();
         for (int i = 1; i < l + 1; i++)
         {
-            handle.localRotation = Quaternion.Lerp(finRot, initRot, (i / l) * 1f);
+            handle.localRotation = Quaternion.Lerp(finRot, initRot, i / l);
             yield return new WaitForSeconds(0.03f);
         }
         pulledAlready = false;

@@ -49,7 +49,7 @@ public class looteraBat : MonoBehaviour
         {
             movingTransform.position = Vector3.Lerp(
                 spawnPoint.position, kissPoint.position,
-                (i / l) * 1f);
+                i / l);
             yield return new WaitForSeconds(0.02f);
         }
 

@@ -30,7 +30,7 @@ public class menuButton : MonoBehaviour {
         // There are 11 steps of 20 ms each; with the default value, the sprite reaches 1.03 times
         // its base scale.
         for (int i=0; i<(l+1); i++) {
-            _spr.scale = Vector3.Lerp(initScale, finScale, (i/(l*1f)));
+            _spr.scale = Vector3.Lerp(initScale, finScale, (i/l));
             yield return new WaitForSeconds(0.02f);
         }
     }
@@ -43,7 +43,7 @@ public class menuButton : MonoBehaviour {
         Vector3 initScale = _spr.scale;
         Vector3 finScale = InitScale;
         for (int i=0; i<(l+1); i++) {
-            _spr.scale = Vector3.Lerp(initScale, finScale, (i/(l*1f)));
+            _spr.scale = Vector3.Lerp(initScale, finScale, (i/l));
             yield return new WaitForSeconds(0.02f);
         }
     }

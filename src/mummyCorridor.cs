@@ -74,7 +74,7 @@ public class mummyCorridor : MonoBehaviour
             mummyTransform.position = Vector3.Lerp(
                 gInPos.position,
                 gOutPos.position,
-                (i / l) * 1f);
+                i / l);
             yield return new WaitForSeconds(0.02f);
         }
 
@@ -96,7 +96,7 @@ public class mummyCorridor : MonoBehaviour
         float l = 150f;
         for (int i = 0; i < l; i++)
         {
-            mummyTransform.position = Vector3.Lerp(ip, fp, (i / l) * 1f);
+            mummyTransform.position = Vector3.Lerp(ip, fp, i / l);
             yield return new WaitForSeconds(0.02f);
         }
 
@@ -110,7 +110,7 @@ public class mummyCorridor : MonoBehaviour
         float l2 = 150f;
         for (int i = 0; i < l2; i++)
         {
-            mummyTransform.position = Vector3.Lerp(ip, fp, (i / l2) * 1f);
+            mummyTransform.position = Vector3.Lerp(ip, fp, i / l2);
             yield return new WaitForSeconds(0.02f);
         }
 
@@ -142,7 +142,7 @@ public class mummyCorridor : MonoBehaviour
         float l = 150f;
         for (int i = 0; i < l; i++)
         {
-            mummyTransform.position = Vector3.Lerp(ip, fp, (i / l) * 1f);
+            mummyTransform.position = Vector3.Lerp(ip, fp, i / l);
             yield return new WaitForSeconds(0.02f);
         }
 
@@ -152,7 +152,7 @@ public class mummyCorridor : MonoBehaviour
         float l2 = 150f;
         for (int i = 0; i < l2; i++)
         {
-            mummyTransform.position = Vector3.Lerp(ip, fp, (i / l2) * 1f);
+            mummyTransform.position = Vector3.Lerp(ip, fp, i / l2);
             yield return new WaitForSeconds(0.02f);
         }
         mummyTransform.gameObject.SetActive(false);

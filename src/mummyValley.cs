@@ -77,8 +77,8 @@ public class mummyValley : MonoBehaviour
             Quaternion fr = pp.GetChild(p + 1).rotation;
             for (int i = 0; i < l; i++)
             {
-                mummyTransform.position = Vector3.Lerp(_ip, _fp, i / l * 1f);
-                mummyTransform.rotation = Quaternion.Lerp(ir, fr, i / l * 1f);
+                mummyTransform.position = Vector3.Lerp(_ip, _fp, i / l);
+                mummyTransform.rotation = Quaternion.Lerp(ir, fr, i / l);
 
                 yield return new WaitForSeconds(0.02f);
             }
@@ -99,7 +99,7 @@ public class mummyValley : MonoBehaviour
 
         for (int i = 0; i < l; i++)
         {
-            mummyTransform.position = Vector3.Lerp(ip, fp, i / l * 1f);
+            mummyTransform.position = Vector3.Lerp(ip, fp, i / l);
 
             yield return new WaitForSeconds(0.02f);
         }

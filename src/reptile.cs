@@ -94,7 +94,7 @@ public class reptile : MonoBehaviour
 
         for (int i = 1; i < l + 1; i++)
         {
-            elements.position = Vector3.Lerp(ip, fp, i / l * 1f);
+            elements.position = Vector3.Lerp(ip, fp, i / l);
             yield return new WaitForSeconds(0.02f);
         }
 
@@ -113,7 +113,7 @@ public class reptile : MonoBehaviour
 
         for (int i = 1; i < l + 1; i++)
         {
-            elements.position = Vector3.Lerp(fp, ip, i / l * 1f);
+            elements.position = Vector3.Lerp(fp, ip, i / l);
             yield return new WaitForSeconds(0.02f);
         }
 

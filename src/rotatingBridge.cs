@@ -42,7 +42,7 @@ public class rotatingBridge : MonoBehaviour
         // 150 steps at 0.03 s, about 4.5 seconds per turn.
         for (int i = 1; i < l + 1; i++)
         {
-            bridgeTransform.localRotation = Quaternion.Lerp(initRot, finRot, i / l * 1f);
+            bridgeTransform.localRotation = Quaternion.Lerp(initRot, finRot, i / l);
             yield return new WaitForSeconds(0.03f);
         }
 

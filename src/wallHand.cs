@@ -38,7 +38,7 @@ public class wallHand : MonoBehaviour
         // i <= l gives l + 1 steps, so both ends are reached: about 0.2 s out and 0.4 s back.
         for (int i = 0; i <= l; i++)
         {
-            hand.localPosition = Vector3.Lerp(initPos, finPos, i / l * 1f);
+            hand.localPosition = Vector3.Lerp(initPos, finPos, i / l);
             yield return new WaitForSeconds(0.02f);
         }
 
@@ -48,7 +48,7 @@ public class wallHand : MonoBehaviour
 
         for (int i = 0; i <= l; i++)
         {
-            hand.localPosition = Vector3.Lerp(finPos, initPos, i / l * 1f);
+            hand.localPosition = Vector3.Lerp(finPos, initPos, i / l);
             yield return new WaitForSeconds(0.02f);
         }
 
@@ -56,7 +56,7 @@ public class wallHand : MonoBehaviour
         {
             // Blends from the current scale each step, so the shrink slows as it goes before the
             // object is hidden.
-            cavity.scale = Vector3.Lerp(cavity.scale, Vector3.zero, i / l * 1f);
+            cavity.scale = Vector3.Lerp(cavity.scale, Vector3.zero, i / l);
             yield return new WaitForSeconds(0.02f);
         }
 

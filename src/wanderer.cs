@@ -36,7 +36,7 @@ public class wanderer : MonoBehaviour {
 			// 200 steps of 0.03 s make each leg last about 6 seconds.
 			while(j<l+1f)
 			{
-				target.position = Vector3.Lerp(initPos,finPos,((float)j/l)*(1f));
+				target.position = Vector3.Lerp(initPos,finPos,((float)j/l));
 				yield return new WaitForSeconds(.03f);
 				j++;
 			}
