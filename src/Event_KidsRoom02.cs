@@ -81,8 +81,8 @@ public class Event_KidsRoom02 : MonoBehaviour {
 	IEnumerator boyInYourFace(){
 		
 		// Parent and local position are saved so the boy can be put back after the scare.
-		Transform temp = boy.transform.parent;
-		Vector3 tempv3 = boy.transform.localPosition;
+		Transform savedParent = boy.transform.parent;
+		Vector3 savedLocalPosition = boy.transform.localPosition;
 		yield return new WaitForSeconds(3);
 		// The colour is reset first because the earlier fadeOut left the sprite faded.
 		boy.transform.GetComponent<tk2dSprite>().color=Color.white;
@@ -93,8 +93,8 @@ public class Event_KidsRoom02 : MonoBehaviour {
 		Root.ins.toolkit.fadeOut(boy.transform.GetComponent<tk2dSprite>(),0.5f,true);
 		
 		yield return new WaitForSeconds(0.5f);
-		boy.transform.SetParent (temp);
-		boy.transform.localPosition=tempv3;
+		boy.transform.SetParent (savedParent);
+		boy.transform.localPosition=savedLocalPosition;
 		
 	}
 }

@@ -86,15 +86,15 @@ public class GameEvent : MonoBehaviour {
 	}
 
 	void saveInfo() {
-		bool added = false;
+		bool found = false;
 		for (int i = 0; i < DataManager.persistentData.eventsInfo.Count; i++) {
 			if (DataManager.persistentData.eventsInfo[i].key == info.key) {
 				DataManager.persistentData.eventsInfo[i].stage = info.stage;
-				added = true;
+				found = true;
 			}
 		}
 
-		if (!added) {
+		if (!found) {
 			DataManager.persistentData.eventsInfo.Add(info);
 		}
 		DataManager.save();

@@ -240,13 +240,13 @@ public class GameManager : MonoBehaviour
     /// </summary>
     IEnumerator setBrightness(int percentage)
     {
-        float speed = 60f;
+        float steps = 60f;
 
         float finAlpha = 1 - (percentage / 100f);
 
-        for (int i = 1; i < speed + 1; i++)
+        for (int i = 1; i < steps + 1; i++)
         {
-            float alpha = Mathf.Lerp(1f, finAlpha, (i / speed) * 1);
+            float alpha = Mathf.Lerp(1f, finAlpha, i / steps);
             blackSprite.color = new Color(0, 0, 0, alpha);
 
             yield return new WaitForSeconds(0.02f);
@@ -338,20 +338,20 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void nxtRound(bool shortcut = false)
     {
-        bool b = true;
+        bool canAdvance = true;
         if (!shortcut)
         {
             foreach (EventHelper e in rounds[currentRound].requiredEvents)
             {
                 if (!e.eventCompleted)
                 {
-                    b = false;
+                    canAdvance = false;
                 }
             }
         }
 
 
-        if (b)
+        if (canAdvance)
         {
             foreach (Transform t in rounds[currentRound].toStopEvents)
             {

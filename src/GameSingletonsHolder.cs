@@ -22,8 +22,8 @@ public class GameSingletonsHolder : MonoBehaviour
             DontDestroyOnLoad(this);
             if (!objectsInstantiated)
             {
-                Transform transform = Instantiate(pefab) as Transform;
-                transform.SetParent(this.transform);
+                Transform prefabInstance = Instantiate(pefab);
+                prefabInstance.SetParent(this.transform);
             }
             instance = this;
         }

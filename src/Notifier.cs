@@ -58,7 +58,7 @@ public class Notifier : MonoBehaviour
 		animator.Play ();
 		yield return new WaitForSeconds (.1f);
 		for (int i = 0; i < nr + 1; i++) {
-			float alpha = Mathf.Lerp (cachedTMcolor.a, 1f, (i / nr) * 1f);
+			float alpha = Mathf.Lerp (cachedTMcolor.a, 1f, i / nr);
 			textMesh.color = new Color (cachedTMcolor.r, cachedTMcolor.g, cachedTMcolor.b, alpha);
 			yield return new WaitForSeconds (0.03f);
 		}
@@ -77,14 +77,14 @@ public class Notifier : MonoBehaviour
 
 		Color cachedTMcolor = textMesh.color;
 		for (int i = 0; i < nr + 1; i++) {
-			float alpha = Mathf.Lerp (cachedTMcolor.a, 0f, (i / nr) * 1f);
+			float alpha = Mathf.Lerp (cachedTMcolor.a, 0f, i / nr);
 			textMesh.color = new Color (cachedTMcolor.r, cachedTMcolor.g, cachedTMcolor.b, alpha);
 			yield return new WaitForSeconds (0.03f);
 		}
 
 		Color cachedScolor = sprite.color;
 		for (int i = 0; i < nr + 1; i++) {
-			float alpha = Mathf.Lerp (cachedScolor.a, 0f, (i / nr) * 1f);
+			float alpha = Mathf.Lerp (cachedScolor.a, 0f, i / nr);
 			sprite.color = new Color (cachedScolor.r, cachedScolor.g, cachedScolor.b, alpha);
 			yield return new WaitForSeconds (0.03f);
 		}
@@ -97,9 +97,9 @@ public class Notifier : MonoBehaviour
 		if (queuedNotifs.Count > 0) {
 			// there 's notes hold :S
 			string tempString = queuedNotifs [0].msg;
-			float tempInt = queuedNotifs [0].time;
+			float tempTime = queuedNotifs [0].time;
 			queuedNotifs.RemoveAt (0);
-			notify (tempString, tempInt);
+			notify (tempString, tempTime);
 		}
 	}
 
@@ -135,7 +135,7 @@ public class Notifier : MonoBehaviour
 				if (i == 0) {
 					stickyDismisser.SetActive (true);
 				}
-				float alpha = Mathf.Lerp (cachedTMcolor.a, 1f, (i / nr) * 1f);
+				float alpha = Mathf.Lerp (cachedTMcolor.a, 1f, i / nr);
 				textMeshSticky.color = new Color (cachedTMcolor.r, cachedTMcolor.g, cachedTMcolor.b, alpha);
 				yield return new WaitForSeconds (0.03f);
 			}
@@ -160,14 +160,14 @@ public class Notifier : MonoBehaviour
 
 		Color cachedTMcolor = textMeshSticky.color;
 		for (int i = 0; i < nr + 1; i++) {
-			float alpha = Mathf.Lerp (cachedTMcolor.a, 0f, (i / nr) * 1f);
+			float alpha = Mathf.Lerp (cachedTMcolor.a, 0f, i / nr);
 			textMeshSticky.color = new Color (cachedTMcolor.r, cachedTMcolor.g, cachedTMcolor.b, alpha);
 			yield return new WaitForSeconds (0.03f);
 		}
 
 		Color cachedScolor = spriteSticky.color;
 		for (int i = 0; i < nr + 1; i++) {
-			float alpha = Mathf.Lerp (cachedScolor.a, 0f, (i / nr) * 1f);
+			float alpha = Mathf.Lerp (cachedScolor.a, 0f, i / nr);
 			spriteSticky.color = new Color (cachedScolor.r, cachedScolor.g, cachedScolor.b, alpha);
 			yield return new WaitForSeconds (0.03f);
 		}
@@ -180,7 +180,7 @@ public class Notifier : MonoBehaviour
 		if (queuedStickies.Count > 0) {
 			// there 's notes hold :S
 			string tempString = queuedStickies [0].msg;
-			float tempInt = queuedStickies [0].time;
+			float tempTime = queuedStickies [0].time;
 			queuedStickies.RemoveAt (0);
 			stick (tempString);
 		}

@@ -27,19 +27,19 @@ public class Pool : MonoBehaviour
 		{
 			obj.name = obj.m_object.gameObject.name;
 
-			GameObject temp = new GameObject(obj.name);;
-			temp.transform.SetParent(transform);
+			GameObject holderObject = new GameObject(obj.name);;
+			holderObject.transform.SetParent(transform);
 
-			GameObject temp0 = new GameObject("Ready to spawn");
-			temp0.transform.SetParent(temp.transform);
+			GameObject readyToSpawnHolder = new GameObject("Ready to spawn");
+			readyToSpawnHolder.transform.SetParent(holderObject.transform);
 
-			GameObject temp1 = new GameObject("Spawned");
-			temp1.transform.SetParent(temp.transform);
+			GameObject spawnedHolder = new GameObject("Spawned");
+			spawnedHolder.transform.SetParent(holderObject.transform);
 
-			GameObject temp2 = new GameObject("Quarantined");
-			temp2.transform.SetParent(temp.transform);
+			GameObject quarantinedHolder = new GameObject("Quarantined");
+			quarantinedHolder.transform.SetParent(holderObject.transform);
 
-			obj.holder = temp.transform;
+			obj.holder = holderObject.transform;
 		}
 
 		foreach (objectDetails obj in objects)
@@ -64,7 +64,7 @@ public class Pool : MonoBehaviour
 
 	Transform _instantiate (Transform _object)
 	{
-		Transform temp = Instantiate (_object) as Transform;
+		Transform temp = Instantiate (_object);
 		temp.localPosition = new Vector3 (1000, 1000, 1000);
 		return temp;
 	}

@@ -21,8 +21,8 @@ public class SunShaft : MonoBehaviour {
 	private Vector3 directionVector;
 
 	private float xAngle;
-	private float yxAngle;
-	private float zxAngle;
+	private float yAngle;
+	private float zAngle;
 
 	public float shaftAngle;
 

@@ -40,8 +40,8 @@ public class TransformBridge : MonoBehaviour
 	public void MoveToTransform(Transform finalTransform, float duration){
 		AnimationsLibrary.ins.move(transform,transform.position,finalTransform.position,duration,false,null,0f);
 	}
-	public void MoveToFromTransform(Transform startTransformn, Transform finalTransform, float duration){
-		AnimationsLibrary.ins.move(transform,startTransformn.position,finalTransform.position,duration,false,null,0f);
+	public void MoveToFromTransform(Transform startTransform, Transform finalTransform, float duration){
+		AnimationsLibrary.ins.move(transform,startTransform.position,finalTransform.position,duration,false,null,0f);
 	}
 	/// <summary>
 	/// Vector targets move in local space, starting from localPosition.

@@ -88,11 +88,11 @@ public class event_crushers : MonoBehaviour
         cm_r = null;
     }
 
-    IEnumerator blockMovement(Transform block, bool lDir = false)
+    IEnumerator blockMovement(Transform block, bool towardRight = false)
     {
         Transform tp = leftPoint;
 
-        if (lDir)
+        if (towardRight)
         {
             tp = rightPoint;
         }
@@ -106,7 +106,7 @@ public class event_crushers : MonoBehaviour
 
         for (int i = 1; i < l + 1; i++)
         {
-            block.position = Vector3.Lerp(ip, fp, i / l * 1f);
+            block.position = Vector3.Lerp(ip, fp, i / l);
 
             yield return new WaitForSeconds(0.02f);
         }
@@ -116,7 +116,7 @@ public class event_crushers : MonoBehaviour
 
         for (int i = 1; i < l + 1; i++)
         {
-            block.position = Vector3.Lerp(fp, ip, i / l * 1f);
+            block.position = Vector3.Lerp(fp, ip, i / l);
 
             yield return new WaitForSeconds(0.02f);
         }

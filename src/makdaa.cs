@@ -50,7 +50,7 @@ public class makdaa : MonoBehaviour
         {
             // Lerps from the current position, not a fixed start, so it eases in and reaches
             // diamondPos at i = 50.
-            makdaaTransform.position = Vector3.Lerp(makdaaTransform.position, diamondPos.position, (i / l) * 1f);
+            makdaaTransform.position = Vector3.Lerp(makdaaTransform.position, diamondPos.position, i / l);
             yield return new WaitForSeconds(0.03f);
         }
     }
@@ -66,15 +66,15 @@ public class makdaa : MonoBehaviour
 
         // Picks the nearest move point; if all are 1000 or more away pfm stays as before, possibly
         // null.
-        float a = 1000f;
-        float b = 0f;
+        float nearestDistance = 1000f;
+        float distance = 0f;
         trigger.SetActive(true);
         for (int i = 0; i < movePoints.Length; i++)
         {
-            b = Vector3.Distance(makdaaTransform.position, movePoints[i].transform.position);
-            if (b < a)
+            distance = Vector3.Distance(makdaaTransform.position, movePoints[i].transform.position);
+            if (distance < nearestDistance)
             {
-                a = b;
+                nearestDistance = distance;
                 pfm = movePoints[i];
             }
         }
@@ -120,8 +120,8 @@ public class makdaa : MonoBehaviour
         animComp.Play("walk");
         trigger.SetActive(true);
         // Alternates lunging at the player and patrolling after each recovery.
-        attack_temp = !attack_temp;
-        if (attack_temp)
+        attackTurn = !attackTurn;
+        if (attackTurn)
         {
             attackJon();
         }
@@ -138,7 +138,7 @@ public class makdaa : MonoBehaviour
         lookAtComp.enabled = false;
         baseEvent.event_forward();
     }
-    bool attack_temp;
+    bool attackTurn;
     void attackJon()
     {
         StartCoroutine("attackJon_c");
@@ -158,7 +158,7 @@ public class makdaa : MonoBehaviour
 
         for (int i = 1; i < l + 1; i++)
         {
-            makdaaTransform.position = Vector3.Lerp(ip, fp, (i / l) * 1f);
+            makdaaTransform.position = Vector3.Lerp(ip, fp, i / l);
             yield return new WaitForSeconds(0.03f);
         }
         startMassacre();

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class order : MonoBehaviour {
-	bool fuf=false;
+	bool updatePrinted=false;
 	void Awake()
 	{
 		print("Awake");
@@ -17,11 +17,11 @@ public class order : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		// fuf limits the Update message to the first frame only.
-		if (!fuf)
+		// updatePrinted limits the Update message to the first frame only.
+		if (!updatePrinted)
 		{
 			print("Update");
-			fuf=true;
+			updatePrinted=true;
 		}
 	}
 }

@@ -62,7 +62,7 @@ public class reflectorKC : MonoBehaviour
         // Runs l + 1 steps so the last step reaches t = 1 exactly.
         for (int i = 0; i < l + 1; i++)
         {
-            elements.localRotation = Quaternion.Lerp(ir, fr, i / l * 1f);
+            elements.localRotation = Quaternion.Lerp(ir, fr, i / l);
             yield return new WaitForSeconds(0.02f);
         }
 
@@ -83,17 +83,17 @@ public class reflectorKC : MonoBehaviour
     /// </summary>
     public void castRay()
     {
-        bool flag = true;
+        bool allOn = true;
 
         for (int i = index; i >= 0; i--)
         {
             if (!baseEventExt.reflectors[i].isOn)
             {
-                flag = false;
+                allOn = false;
             }
         }
 
-        if (flag)
+        if (allOn)
         {
             StartCoroutine("cr_c");
         }
