@@ -164,6 +164,6 @@ public class Event_Exorcism : MonoBehaviour {
 		Root.ins.game.goBox.SetActive(true);
 		Root.ins.musicPlayer.stopAllSounds();
 		windowFx.gameObject.SetActive(false);
-		AnalyticsBridge.logEvent("Chapter1", "Completed", string.Empty, 1L, AnalyticsBridge.Progression.Completed);
+		AnalyticsBridge.logEvent(AnalyticsBridge.cat_chapter1, AnalyticsBridge.ev_Chapter1Completed, string.Empty, 1L, AnalyticsBridge.Progression.Completed);
 	}
 }

@@ -155,7 +155,7 @@ public class GameManager : MonoBehaviour
     public void Start()
     {
         StartCoroutine(setBrightness(100));
-        AnalyticsBridge.logEvent("Chapter1", "StartedHorrorHouse", string.Empty, 1, AnalyticsBridge.Progression.Completed);
+        AnalyticsBridge.logEvent(AnalyticsBridge.cat_chapter1, AnalyticsBridge.ev_Chapter1begin, string.Empty, 1, AnalyticsBridge.Progression.Completed);
 
         if (!Root.ins.thunder.eventRunning)
         {

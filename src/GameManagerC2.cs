@@ -38,7 +38,7 @@ public class GameManagerC2 : MonoBehaviour {
             this.saveSpawnPoint(root.character.transform.position);
         }
         StartCoroutine("intro");
-		AnalyticsBridge.logEvent("Chapter2","StartedPyramid", string.Empty, 1L, AnalyticsBridge.Progression.Completed);
+		AnalyticsBridge.logEvent(AnalyticsBridge.cat_chapter2,AnalyticsBridge.ev_Chapter2begin, string.Empty, 1L, AnalyticsBridge.Progression.Completed);
     }
 
 	public void GoHome(){

@@ -53,7 +53,7 @@ public class event_anaconda : MonoBehaviour
         baseEvent.activeTriggers();
         baseEvent.activeTriggers();
 
-        AnalyticsBridge.logEvent("Chapter2", "SnakeChamber", string.Empty, 1, AnalyticsBridge.Progression.Completed);
+        AnalyticsBridge.logEvent(AnalyticsBridge.cat_chapter2, AnalyticsBridge.ev_Chapter2Snake, string.Empty, 1, AnalyticsBridge.Progression.Completed);
     }
 
     /// <summary>

@@ -73,7 +73,7 @@ public class event_final : MonoBehaviour
 
         shortcutDoor.SetActive(false);
 
-        AnalyticsBridge.logEvent("Chapter2", "OsirisChamber", string.Empty, 1, AnalyticsBridge.Progression.Completed);
+        AnalyticsBridge.logEvent(AnalyticsBridge.cat_chapter2, AnalyticsBridge.ev_Chapter2Osiris, string.Empty, 1, AnalyticsBridge.Progression.Completed);
     }
 
     public void reset()

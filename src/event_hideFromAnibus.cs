@@ -55,7 +55,7 @@ public class event_hideFromAnibus : MonoBehaviour
 
         diamond.unlock();
         baseEvent.activeTriggers();
-        AnalyticsBridge.logEvent("Chapter2", "AnubisChamber", string.Empty, 1, AnalyticsBridge.Progression.Completed);
+        AnalyticsBridge.logEvent(AnalyticsBridge.cat_chapter2, AnalyticsBridge.ev_Chapter2Anubis, string.Empty, 1, AnalyticsBridge.Progression.Completed);
     }
 
     public void reset()

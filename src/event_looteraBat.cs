@@ -69,7 +69,7 @@ public class event_looteraBat : MonoBehaviour {
 		diamond.unlock();
 		baseEvent.activeTriggers(null);
 
-		AnalyticsBridge.logEvent("Chapter2", "BatChamber", string.Empty, 1, 
+		AnalyticsBridge.logEvent(AnalyticsBridge.cat_chapter2, AnalyticsBridge.ev_Chapter2Bat, string.Empty, 1, 
 		                         AnalyticsBridge.Progression.Completed);
 	}
 

@@ -46,7 +46,7 @@ public class event_makdaa : MonoBehaviour {
 		// Passing null clears every trigger, so the finished chamber no longer reacts.
 		baseEvent.activeTriggers(null);
 
-		AnalyticsBridge.logEvent("Chapter2", "SpiderChamber", string.Empty, 1, 
+		AnalyticsBridge.logEvent(AnalyticsBridge.cat_chapter2, AnalyticsBridge.ev_Chapter2Spider, string.Empty, 1, 
 		                         AnalyticsBridge.Progression.Completed);
 	}
 

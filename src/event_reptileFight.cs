@@ -35,7 +35,7 @@ public class event_reptileFight : MonoBehaviour {
 	public void finish(){
 		diamond.unlock();
 		baseEvent.activeTriggers(null);
-		AnalyticsBridge.logEvent("Chapter2", "ReptileChamber", string.Empty, 1, 
+		AnalyticsBridge.logEvent(AnalyticsBridge.cat_chapter2, AnalyticsBridge.ev_Chapter2Reptile, string.Empty, 1, 
 		                         AnalyticsBridge.Progression.Completed);
 	}
 
