@@ -6,7 +6,7 @@ public class CharController : MonoBehaviour {
     public LayerMask layerToMove;
     public float speed;
 
-    private Vector3 thisFramePos, nextFramePos, tempRotation;
+    private Vector3 thisFramePos, nextFramePos, moveDirection;
     private float distanceThisFrame, speedLocal;
 
     public bool interrupted;
@@ -28,8 +28,8 @@ public class CharController : MonoBehaviour {
             // Step per tick is speedLocal / 10; speed 2 moves 0.2 units every 0.015 s, and zero
             // while not walking.
             distanceThisFrame = speedLocal / 10.0f;
-            tempRotation = Vector3.Normalize(rotationParent.forward);
-            nextFramePos = thisFramePos + new Vector3(tempRotation.x, 0.0f, tempRotation.z) * distanceThisFrame;
+            moveDirection = Vector3.Normalize(rotationParent.forward);
+            nextFramePos = thisFramePos + new Vector3(moveDirection.x, 0.0f, moveDirection.z) * distanceThisFrame;
             transform.position = nextFramePos;
             // Position is advanced from the cached value, so any other change to
             // transform.position is overwritten on the next tick.

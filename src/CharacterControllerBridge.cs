@@ -15,7 +15,7 @@ public class CharacterControllerBridge : MonoBehaviour {
 
 	private Vector3 thisFramePos;
 	private Vector3 nextFramePos;
-	private Vector3 tempRotation;
+	private Vector3 moveDirection;
 
 	private float distanceThisFrame;
 	private float speedLocal;
@@ -36,10 +36,10 @@ public class CharacterControllerBridge : MonoBehaviour {
 	void FixedUpdate(){
 		if(moving){
 			distanceThisFrame = speed;
-			tempRotation = rotationParent.forward;
+			moveDirection = rotationParent.forward;
 			// SimpleMove ignores the y component and applies gravity itself; only the horizontal
 			// facing of rotationParent is used, at half speed.
-			chController.SimpleMove(new Vector3 (tempRotation.x , 0 , tempRotation.z) * distanceThisFrame *0.5f);
+			chController.SimpleMove(new Vector3 (moveDirection.x , 0 , moveDirection.z) * distanceThisFrame *0.5f);
 		}else if(noGravity){
 			// Vector3.zero means no frozen position, so a freeze exactly at the world origin is
 			// not re-applied here.

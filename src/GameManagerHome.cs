@@ -42,8 +42,7 @@ public class GameManagerHome : MonoBehaviour {
         UnityEngine.SceneManagement.SceneManager.LoadScene(levelname);
     }
     IEnumerator showLoadingScreen() {
-        // A Transform converts to true when it is not null, so this activates the loading screen.
-        loadingScreen.gameObject.SetActive(transform);
+        loadingScreen.gameObject.SetActive(true);
         tk2dSprite sp = loadingScreen.GetChild(0).GetComponent<tk2dSprite>();
         Color black = new Color(0,0,0,1);
         Color trans = new Color(0,0,0,0);

@@ -11,7 +11,7 @@ public class cardboardInputController : MonoBehaviour
 
     private Vector3 thisFramePos;
     private Vector3 nextFramePos;
-    private Vector3 tempRotation;
+    private Vector3 moveDirection;
     private float distanceThisFrame;
     private float speedLocal;
 
@@ -25,11 +25,11 @@ public class cardboardInputController : MonoBehaviour
         if (move)
         {
             distanceThisFrame = speed/10;
-            tempRotation = Vector3.Normalize(rotationParent.forward);
+            moveDirection = Vector3.Normalize(rotationParent.forward);
             // speed/10*100 comes to speed*10 world units per second; for example, speed 0.5 walks
             // at 5 units/s. SimpleMove takes a velocity and applies its own gravity, so no
             // deltaTime is needed here.
-            chController.SimpleMove(new Vector3(tempRotation.x, 0, tempRotation.z)* distanceThisFrame* 100);
+            chController.SimpleMove(new Vector3(moveDirection.x, 0, moveDirection.z)* distanceThisFrame* 100);
         }
         else if(!hold)
         { chController.SimpleMove(new Vector3(0, 0, 0)); }

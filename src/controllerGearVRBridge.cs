@@ -7,7 +7,7 @@ public class controllerGearVRBridge : MonoBehaviour {
 
     public controller Controller;
     public bool gamepadConnected;
-    int t;
+    int escHeldFrames;
     int tt;
 
     // touch
@@ -54,14 +54,14 @@ public class controllerGearVRBridge : MonoBehaviour {
         {
             // Counts frames held; on release the count times the release frame's deltaTime
             // estimates the hold, e.g. 60 frames at 0.0167 s is about 1 s.
-            t++;
+            escHeldFrames++;
         }
 
         // esc key up
         if (Input.GetKeyUp(KeyCode.Escape))
         {
-            float timer = t * Time.deltaTime;
-            t = 0;
+            float timer = escHeldFrames * Time.deltaTime;
+            escHeldFrames = 0;
             
                 // A hold over 0.75 s opens the global menu, a shorter press the quit confirmation.
                 if (timer > 0.75f)
